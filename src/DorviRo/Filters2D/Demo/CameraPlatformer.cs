@@ -1,0 +1,63 @@
+using UnityEngine;
+
+namespace DorviRo.Filters2D.Demo
+{
+	public class CameraPlatformer : MonoBehaviour
+	{
+
+		public Transform		target;
+		public Vector2			offset;
+		public Vector2			easing;
+		public Rect				bounds;
+
+		Camera	_cam;	
+
+		private void Start()
+		{
+			_cam = GetComponent<Camera>();
+		}
+
+		// Update is called once per frame
+		void LateUpdate()
+		{
+			if (!target)
+			{
+				return;
+			}
+
+			// Reduces to target + offset − camera: the gap to the goal point.
+			float diffX = -((float)-target.position.x + (float)offset.x) - (float)_cam.transform.position.x;
+			float diffY = -((float)-target.position.y + (float)offset.y) - (float)_cam.transform.position.y;
+
+			// Easing is a per-frame fraction: 0.1 closes 10% of the gap each frame, so the speed
+			// depends on frame rate.
+			float easingX = (float)diffX * easing.x;
+			float easingY = (float)diffY * easing.y;
+
+			_cam.transform.position += new Vector3(easingX, easingY);
+
+			Vector3 temp = _cam.transform.position;
+
+			if (temp.x <= bounds.xMin)
+			{
+				temp.x = bounds.xMin;
+			}
+			else if (temp.x >= bounds.width)
+			{
+				temp.x = bounds.width;
+			}
+
+			if (temp.y <= bounds.yMin)
+			{
+				temp.y = bounds.yMin;
+			}
+			else if (temp.y >= bounds.height)
+			{
+				temp.y = bounds.height;
+			}
+			_cam.transform.position = temp;
+		}
+
+	}
+
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+using Card_Game;
+using System.Collections;
+
+/// <summary>
+/// Picks the intro animation at start. A set flag wins, checked in order extra1, extra2, extra6,
+/// and each plays extraClip1. Without an AudioSource the flags are ignored.
+/// </summary>
+public class Regina_call : MonoBehaviour {
+	/*
+	 * Different possible animation/sfx
+	 */
+
+    public static bool extra1 = false;
+
+	public static bool extra2 = false;
+
+	public static bool extra6 = false;
+
+	public AudioClip extraClip1;
+	/*
+	 * A counter for how many times games are played
+	 */
+	public static int gameCount = 0;
+
+	// Use this for initialization
+	void Start () {
+        AudioSource mainSndMach = gameObject.GetComponent<AudioSource>();
+        Animator reginaCgfx = gameObject.GetComponent<Animator>();
+
+		if (mainSndMach != null && Regina_call.extra1) {
+			mainSndMach.clip = extraClip1;
+			reginaCgfx.SetTrigger ("extra1");
+			mainSndMach.Play ();
+		} else if (mainSndMach != null && Regina_call.extra2) {
+			mainSndMach.clip = extraClip1;
+			reginaCgfx.SetTrigger ("extra2");
+			mainSndMach.Play ();
+		} else if (mainSndMach != null && Regina_call.extra6) {
+			mainSndMach.clip = extraClip1;
+			reginaCgfx.SetTrigger ("extra6");
+			mainSndMach.Play ();
+		} else {
+			// With no flag used, cycles extra0, extra4, extra5 by the static gameCount, which only
+			// increases on this path; a count of 4 gives extra4.
+			if((gameCount%3) == 0)//Extra 0
+			{
+                reginaCgfx.SetTrigger("extra0");
+            }
+			else if((gameCount%3) == 1)//Extra 4
+			{
+                reginaCgfx.SetTrigger("extra4");
+            }
+			else//Extra 5
+			{
+                reginaCgfx.SetTrigger("extra5");
+
+            }
+			gameCount++;
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	IEnumerator talking(){
+		AudioSource soundMachine = GetComponent<AudioSource>();
+		soundMachine.Play ();
+		
+		yield return null;
+	}
+}
