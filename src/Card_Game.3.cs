@@ -9,13 +9,6 @@
 
     public partial class Card_Game : MonoBehaviour
     {
-        /// <summary>
-        /// The numeric values set bid order, since bids are compared with &lt;= and &gt;. Low bids
-        /// sit below high bids of the same count (Five_Low=5 &lt; Three_High=15), and every
-        /// no-trump bid ranks above every high bid.
-        /// </summary>
-        enum BidDefinitions {Pass=0, Three_Low=3, Four_Low=4, Five_Low=5, Three_High=15, Four_High=16, Five_High=17, Six_Low=6, Seven_Low=7, Six_High=26, Seven_High=27, Three_No=30, Four_No=31, Five_No=32, Six_No=33, Seven_No=34};
-
         private BidWinner DetermineAutoBid(List<Card> playerCards, int sequenceNumber, int playerIndex)
         {
             BidDefinitions newBid=BidDefinitions.Pass, lowBid=BidDefinitions.Pass, highBid=BidDefinitions.Pass;

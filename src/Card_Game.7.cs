@@ -47,7 +47,8 @@ public partial class Card_Game : MonoBehaviour {
 	}
 
 
-	private Card CheckPlayedCards2(List<Card> currentHand, bool includeTrump, int indexPlayer) {
+	private Card CheckPlayedCards2(List<Card> currentHand, bool descend, int indexPlayer) {
+		bool includeTrump = descend;
 
 		bool shouldNotPlay = false;
 		Card selectedCard = null;
@@ -263,7 +264,8 @@ public partial class Card_Game : MonoBehaviour {
 
 
 
-	private Card CheckPlayedCardsEx(List<Card> currentHand, bool includeTrump, int playerIndex) {
+	private Card CheckPlayedCardsEx(List<Card> currentHand, bool descend, int playerIndex) {
+		bool includeTrump = descend;
 
 	
 		Card.SuitDefinitions? lastPartnerPlay;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Card_Game;
 using System.Collections;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Card_Game;
 /// <summary>
 /// Returns the first active toggle in the group, or null when none is on.
 /// </summary>
