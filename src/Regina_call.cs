@@ -64,6 +64,13 @@ public class Regina_call : MonoBehaviour {
 	
 	}
 
+	/// <summary>
+	/// Called by the animation's end event: the cut scene is over and Card_Game goes on.
+	/// </summary>
+	public void AnimationEnded () {
+		Card_Game.Instance.IsCutSceneComplete = true;
+	}
+
 	IEnumerator talking(){
 		AudioSource soundMachine = GetComponent<AudioSource>();
 		soundMachine.Play ();

@@ -48,6 +48,11 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
+        {
+            return Host.objects.Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+        }
+
         public override string ToString() { return name; }
     }
 
