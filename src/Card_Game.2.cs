@@ -644,7 +644,7 @@ public partial class Card_Game : MonoBehaviour
             yield return new WaitForSeconds(delayBidTime);
         }
 
-        GetHighBidWinner(currentSequence, 3);
+        winningBid = GetHighBidWinner(currentSequence, 3);
         yield return null;
     }
 

@@ -6,6 +6,7 @@
     using UnityEngine.SceneManagement;
     using UnityEngine.UI;
     using UnityEngine.Advertisements;
+    using DorviRo.Filters2D;
 
     public partial class Card_Game : MonoBehaviour
     {
@@ -347,12 +348,192 @@
             return result;
         }
         
+        /// <summary>
+        /// Hands are played until CheckIfGameOver; then the cut scene and the game-over menu, whose
+        /// Continue starts a new game and Exit goes to BidScreen. The dealer bids last and moves one
+        /// seat each hand.
+        /// </summary>
         IEnumerator PlayGame()
         {
-            //let's show the cutscenes
-            yield return ShowCutScene();
-            yield return null;
-            
+            int dealer = 0;
+            do
+            {
+                teamA = 0;
+                teamB = 0;
+                TeamAScore.text = "Them: " + teamA;
+                TeamBScore.text = "Us: " + teamB;
+                while (!CheckIfGameOver())
+                {
+                    yield return StartCoroutine(PlayHand(dealer));
+                    dealer = (dealer + 1) % 4;
+                }
+                numberOfGames++;
+
+                //let's show the cutscenes
+                IsCutSceneComplete = false;
+                SceneManager.LoadScene("GameOverAnim", LoadSceneMode.Additive);
+                yield return ShowCutScene();
+                yield return null;
+
+                GameOverMenu.SetActive(true);
+                isWaitingMsgGame = true;
+                isGameMenuShowing = true;
+                GameOverMenu.GetComponentInChildren<DialogCall>().Open();
+                yield return StartCoroutine(WaitForEndGameMessage());
+            } while (!isGameOver);
+
+            SceneManager.LoadScene("BidScreen");
+        }
+
+        /// <summary>
+        /// One hand: the deal, the bids, trump, the kitty, the tricks, the score and the summary.
+        /// </summary>
+        IEnumerator PlayHand(int dealer)
+        {
+            // Undo what the last hand changed.
+            for (int seat = 0; seat < 4; seat++)
+            {
+                playerbids[seat] = BidDefinitions.Pass;
+                playertricks[seat] = 0;
+            }
+            currentHighBid = BidDefinitions.Pass;
+            IsPlayer4BidComplete = IsPlayer4SuitComplete = IsPlayer4NoDirection = IsPlayer4DiscardEnabled = IsPlayer4HandEnabled = false;
+            IsThrownIn = false;
+            DiscardedCardCount = 0;
+            IsKittyPlaceFull = new bool[6];
+            playerNoHearts.Clear();
+            playerNoClubs.Clear();
+            playerNoDiamonds.Clear();
+            playerNoSpades.Clear();
+            shoePlay.Clear();
+            shoeSequence.Clear();
+            replayRightMax = 11;
+            totalTricks = 0;
+            trumpSuit = null;
+            isLow = isNo = false;
+            WinningBidText.text = Player1BidsText.text = Player2BidsText.text = Player3BidsText.text = Player4BidsText.text = string.Empty;
+            foreach (Card c in deck.Cards)
+            {
+                c.gamePiece.SetActive(true);
+                foreach (ColorMatrixFilter filter in c.gamePiece.GetComponentsInChildren<ColorMatrixFilter>())
+                    Destroy(filter);
+                // ChangetoLowValues turned aces and jokers into 13 - value; the same sum turns them
+                // back, and the jokers leave the trump suit.
+                if (c.value < 2)
+                    c.value = 13 - c.value;
+                if (c.value > 14)
+                    c.suit = c.value == 15 ? Card.SuitDefinitions.LJ : Card.SuitDefinitions.BJ;
+            }
+
+            if (BidOptions.IsSoundOn)
+                LeanAudio.play(audioShuffle, Vector3.zero, 6.0f);
+            DealCards();
+            // Every card keeps the row it was dealt to, so only your hand answers the pointer.
+            foreach (Card c in deck.Cards)
+                c.gamePiece.GetComponent<CardModel>().InitialPosition();
+            bidWindow.EnableOptions();
+            bidPanelDirection.SetActive(false);
+
+            yield return StartCoroutine(GetBids(dealer));
+
+            string[] seatNames = { "West", "North", "East", "You" };
+            WinningBidText.text = seatNames[winningBid.indexPlayer] + " won the bid: " + winningBid.bid.ToString().Replace('_', '/');
+            isBlinkingBidWinner = true;
+            StartCoroutine(StopBlinkingBidWinner());
+            while (isBlinkingBidWinner)
+            {
+                BlinkBidWinner();
+                yield return new WaitForSeconds(0.3f);
+            }
+
+            // Each number has High, Low and No in that order (BidDefinitions).
+            isLow = ((int)winningBid.bid - 1) % 3 == 1;
+            isNo = ((int)winningBid.bid - 1) % 3 == 2;
+            if (winningBid.indexPlayer == 3 && isNo)
+            {
+                bidWindow.ActiveNo();
+                bidPanel.SetActive(true);
+                bidPanelDirection.SetActive(true);
+                yield return StartCoroutine(WaitForNoDirection());
+            }
+            else if (winningBid.indexPlayer == 3)
+            {
+                SuitWindow.EnableOptions();
+                yield return StartCoroutine(GetBidSuit());
+                trumpSuit = playerbidsuits[3];
+            }
+            else
+            {
+                trumpSuit = winningBid.suit;
+            }
+            WinningBidText.text += isNo ? (isLow ? ", Low" : ", High") : ", trump " + trumpSuit;
+
+            if (isLow)
+            {
+                ChangetoLowValues(player1Cards);
+                ChangetoLowValues(player2Cards);
+                ChangetoLowValues(player3Cards);
+                ChangetoLowValues(player4Cards);
+                ChangetoLowValues(kitty);
+            }
+            // The jokers are the top trumps (15 and 16, or the lowest on a Low bid).
+            foreach (Card c in deck.Cards.Where(c => trumpSuit.HasValue && c.suit >= Card.SuitDefinitions.LJ))
+            {
+                c.suit = trumpSuit.Value;
+                c.gamePiece.GetComponent<CardModel>().Initialize(c.value, c.suit);
+            }
+
+            // The bid winner takes the kitty and gives six cards back.
+            List<Card> winnerCards = new[] { player1Cards, player2Cards, player3Cards, player4Cards }[winningBid.indexPlayer];
+            bidWinnerCardsOrig.AddRange(winnerCards);
+            winnerCards.AddRange(kitty);
+            if (winningBid.indexPlayer == 3)
+            {
+                AdjustCards(true);
+                foreach (Card c in player4Cards)
+                    c.gamePiece.GetComponent<CardModel>().InitialPosition();
+                KittyText.gameObject.SetActive(true);
+                IsPlayer4DiscardEnabled = true;
+                yield return StartCoroutine(WaitForKittyDiscard());
+                IsPlayer4HandEnabled = false;
+            }
+            else
+            {
+                // Its weakest cards that are not trump: the lowest on a High bid, the highest on a Low one.
+                foreach (Card c in winnerCards.OrderBy(c => c.suit == trumpSuit).ThenBy(c => isLow ? -c.value : c.value).Take(6))
+                {
+                    c.gamePiece.GetComponent<CardModel>().isCardSent = true;
+                    c.gamePiece.transform.position = new Vector3(-40, 0, 0);
+                }
+                AdjustCards(false);
+            }
+
+            yield return StartCoroutine(PlayShoe(sequence[winningBid.indexPlayer]));
+            replayRightMax = shoePlay.Count - 1;
+            ScoreHand();
+
+            if (BidOptions.IsShowReview)
+                yield return StartCoroutine(ShowReview());
+        }
+
+        /// <summary>
+        /// A made bid scores its number (3 to 7) for the bidders; a set one takes it from them
+        /// (conventional) or gives it to the other team (progressive).
+        /// </summary>
+        void ScoreHand()
+        {
+            int points = ((int)winningBid.bid - 1) / 3 + 3;
+            bool teamABid = winningBid.indexPlayer == 0 || winningBid.indexPlayer == 2;
+            if (CheckIfSet() && BidOptions.IsConvScoring)
+                points = -points;
+            else if (CheckIfSet())
+                teamABid = !teamABid;
+            if (teamABid)
+                teamA += points;
+            else
+                teamB += points;
+            TeamAScore.text = "Them: " + teamA;
+            TeamBScore.text = "Us: " + teamB;
         }
 
         /// <summary>

@@ -244,7 +244,7 @@ public partial class Card_Game : MonoBehaviour {
 		foreach (var c in sorted4) {
 			c.gamePiece.transform.position = new Vector3 (lowerLeftV.x + (xx * overlapFactor), lowerLeftV.y, 5 - (xx * .03f));
 			c.gamePiece.transform.rotation = new Quaternion (0, 180, 0, 1);
-			var sr = c.gamePiece.GetComponentsInChildren<SpriteRenderer>();
+			var sr = c.gamePiece.GetComponentsInChildren<SpriteRenderer>(true);
 			// Removing the grey filter restores cards that were greyed for failing to follow suit.
 			var filter = sr[0].gameObject.GetComponent<ColorMatrixFilter>();
 			if (filter != null) {

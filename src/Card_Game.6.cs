@@ -348,7 +348,7 @@ public partial class Card_Game : MonoBehaviour
 								card = (from s in playableCards
 									where s.suit != trumpSuit
 									orderby s.value descending
-									select s).FirstOrDefault();
+									select s).FirstOrDefault() ?? playableCards.OrderByDescending((Card v) => v.value).FirstOrDefault();
 							}
 						}
 						PlayedOffSuit(leadPlayerCard.suit, player);
@@ -629,7 +629,7 @@ public partial class Card_Game : MonoBehaviour
 							card = (from s in playableCards
 								where s.suit != trumpSuit
 								orderby s.value
-								select s).FirstOrDefault();
+								select s).FirstOrDefault() ?? playableCards.OrderBy((Card v) => v.value).FirstOrDefault();
 						}
 					}
 					PlayedOffSuit(leadPlayerCard.suit, player);

@@ -90,9 +90,12 @@ public class SuitWindow : MonoBehaviour {
 
     }
 
+    /// <summary>
+    /// A suit toggle changed: the button that confirms the suit shows while one is on.
+    /// </summary>
     public void ButtonClicked()
     {
-        
+        btnSuitPick.gameObject.SetActive(toggGrp.GetActive() != null);
     }
         // Update is called once per frame
         void Update () {
