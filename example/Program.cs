@@ -103,7 +103,8 @@ public class Session
         if (c.isCardPlayed) return "played";
         if (c.isCardSent) return "given to the kitty";
         var states = new List<string>();
-        if (c.transform.position.y > c.currentPosition.y + 0.01f) states.Add("raised");
+        float rise = c.transform.position.y - c.currentPosition.y;
+        if (rise > 0.01f && rise < 0.5f) states.Add("raised");
         if (c.GetComponentsInChildren<ColorMatrixFilter>().Any(f => f.adjustments.Count > 0)) states.Add("greyed");
         else if (Card_Game.Instance.IsPlayer4HandEnabled && c.CanPlay) states.Add("playable");
         return states.Count == 0 ? "in hand" : string.Join(" ", states);
@@ -132,7 +133,7 @@ public class Session
         CardModel[] hand = cards.Where(c => c.currentPosition.y == -5).ToArray();
         Console.WriteLine("your hand: " + string.Join(", ", hand.OrderBy(c => c.isCardPlayed).ThenBy(c => c.isCardSent).ThenBy(c => c.transform.position.x).Select(c => Name(c) + " " + State(c))));
         float halfWidth = 5f * Screen.width / Screen.height;
-        var table = cards.Where(c => (!hand.Contains(c) || c.isCardPlayed) && c.transform.rotation.y != 0 && Math.Abs(c.transform.position.x) < halfWidth && Math.Abs(c.transform.position.y) <= 5);
+        var table = cards.Where(c => (!hand.Contains(c) || c.isCardPlayed || c.isCardSent) && c.transform.rotation.y != 0 && Math.Abs(c.transform.position.x) < halfWidth && Math.Abs(c.transform.position.y) <= 5);
         foreach (var row in table.GroupBy(c => Math.Round(c.transform.position.y)).OrderByDescending(r => r.Key))
             Console.WriteLine("table row " + row.Key + ": " + string.Join(" ", row.OrderBy(c => c.transform.position.x).Select(c => Name(c) + (c.GetComponentsInChildren<ColorMatrixFilter>().Any() ? "(grey)" : ""))));
     }

@@ -415,6 +415,7 @@
             foreach (Card c in deck.Cards)
             {
                 c.gamePiece.SetActive(true);
+                c.gamePiece.transform.rotation = Quaternion.identity;
                 foreach (ColorMatrixFilter filter in c.gamePiece.GetComponentsInChildren<ColorMatrixFilter>())
                     Destroy(filter);
                 // ChangetoLowValues turned aces and jokers into 13 - value; the same sum turns them
