@@ -128,10 +128,10 @@ public static class Scenes
         var deck = new Deck();
         foreach (Card.SuitDefinitions suit in Enum.GetValues(typeof(Card.SuitDefinitions)))
         {
-            for (int value = 2; value <= 16; value++)
+            int first = suit == Card.SuitDefinitions.LJ ? 15 : suit == Card.SuitDefinitions.BJ ? 16 : 2;
+            for (int value = first; value <= Math.Max(first, 14); value++)
             {
                 string path = deck.GetResourceName(suit, value);
-                if ((value > 14) != (suit >= Card.SuitDefinitions.LJ) || Resources.Load(path) != null) continue;
                 GameObject card = Make(path.Substring(path.LastIndexOf('/') + 1));
                 card.AddComponent<CardModel>();
                 card.AddComponent<SpriteRenderer>();
