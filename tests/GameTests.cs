@@ -105,9 +105,7 @@ public class GameTests
     public void YouMustFollowSuitAndEachTrickWinnerLeadsTheNext()
     {
         Session s = Play.Start("game", "IsPlayModeNormal=0");
-        s.Bid("4", "High");
-        s.Trump("Clubs");
-        s.GiveKitty();
+        s.ToFirstTrick();
         s.PlayTricks(() =>
         {
             int i = Play.Game.Player4Sequence;
@@ -148,9 +146,7 @@ public class GameTests
     public void ThrowingInEndsTheHandAfterTheTrickInPlay()
     {
         Session s = Play.Start("game", "IsPlayModeNormal=0");
-        s.Bid("4", "High");
-        s.Trump("Hearts");
-        s.GiveKitty();
+        s.ToFirstTrick();
         s.Execute("click BtnThrowIn");
         s.PlayTricks();
         Assert.Single(Play.Get<System.Collections.ArrayList>("shoePlay"));

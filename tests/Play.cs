@@ -99,12 +99,17 @@ static class Play
         }
     }
 
-    /// <summary>Practice mode: you bid and win, name trump, give the kitty back and play the hand out.</summary>
-    public static void PlayHand(this Session s, string number = "4")
+    /// <summary>Practice mode: you bid and win, name trump and give the kitty back.</summary>
+    public static void ToFirstTrick(this Session s, string number = "4")
     {
         s.Bid(number, "High");
         s.Trump("Spades");
         s.GiveKitty();
+    }
+
+    public static void PlayHand(this Session s, string number = "4")
+    {
+        s.ToFirstTrick(number);
         s.PlayTricks();
     }
 }
