@@ -98,6 +98,8 @@ public class Session
 
     static string Name(Component c) { return c.name.Replace("(Clone)", ""); }
 
+    static bool Greyed(CardModel c) { return c.GetComponentsInChildren<ColorMatrixFilter>().Any(f => f.adjustments.Count > 0); }
+
     static string State(CardModel c)
     {
         if (c.isCardPlayed) return "played";
@@ -105,7 +107,7 @@ public class Session
         var states = new List<string>();
         float rise = c.transform.position.y - c.currentPosition.y;
         if (rise > 0.01f && rise < 0.5f) states.Add("raised");
-        if (c.GetComponentsInChildren<ColorMatrixFilter>().Any(f => f.adjustments.Count > 0)) states.Add("greyed");
+        if (Greyed(c)) states.Add("greyed");
         else if (Card_Game.Instance.IsPlayer4HandEnabled && c.CanPlay) states.Add("playable");
         return states.Count == 0 ? "in hand" : string.Join(" ", states);
     }
@@ -135,7 +137,7 @@ public class Session
         float halfWidth = 5f * Screen.width / Screen.height;
         var table = cards.Where(c => (!hand.Contains(c) || c.isCardPlayed || c.isCardSent) && c.transform.rotation.y != 0 && Math.Abs(c.transform.position.x) < halfWidth && Math.Abs(c.transform.position.y) <= 5);
         foreach (var row in table.GroupBy(c => Math.Round(c.transform.position.y)).OrderByDescending(r => r.Key))
-            Console.WriteLine("table row " + row.Key + ": " + string.Join(" ", row.OrderBy(c => c.transform.position.x).Select(c => Name(c) + (c.GetComponentsInChildren<ColorMatrixFilter>().Any() ? "(grey)" : ""))));
+            Console.WriteLine("table row " + row.Key + ": " + string.Join(" ", row.OrderBy(c => c.transform.position.x).Select(c => Name(c) + (Greyed(c) ? "(grey)" : ""))));
     }
 }
 

@@ -525,9 +525,10 @@
         {
             int points = ((int)winningBid.bid - 1) / 3 + 3;
             bool teamABid = winningBid.indexPlayer == 0 || winningBid.indexPlayer == 2;
-            if (CheckIfSet() && BidOptions.IsConvScoring)
+            bool isSet = CheckIfSet();
+            if (isSet && BidOptions.IsConvScoring)
                 points = -points;
-            else if (CheckIfSet())
+            else if (isSet)
                 teamABid = !teamABid;
             if (teamABid)
                 teamA += points;
