@@ -30,8 +30,6 @@ namespace UnityEngine
             return original is GameObject ? copy : (Object)copy.GetComponent(original.GetType());
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
         public static void Destroy(Object obj) { Host.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -66,8 +64,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -263,7 +259,6 @@ namespace UnityEngine
             now = 0;
             Time.timeScale = 1;
             Time.deltaTime = 0;
-            Time.frameCount = 0;
             Screen.width = 1280;
             Screen.height = 720;
             Input.Clear();
@@ -286,7 +281,6 @@ namespace UnityEngine
         {
             Time.deltaTime = dt * Time.timeScale;
             now += Time.deltaTime;
-            Time.frameCount++;
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (!b.started && b.isActiveAndEnabled)

@@ -98,7 +98,6 @@ namespace UnityEngine
     {
         public static float time { get { return (float)Host.now; } }
         public static float deltaTime { get; internal set; }
-        public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
     }
 
