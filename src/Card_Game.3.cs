@@ -469,14 +469,9 @@
             }
             WinningBidText.text += isNo ? (isLow ? ", Low" : ", High") : ", trump " + trumpSuit;
 
+            // The hands and the kitty hold the deck's own cards.
             if (isLow)
-            {
-                ChangetoLowValues(player1Cards);
-                ChangetoLowValues(player2Cards);
-                ChangetoLowValues(player3Cards);
-                ChangetoLowValues(player4Cards);
-                ChangetoLowValues(kitty);
-            }
+                ChangetoLowValues(deck.Cards);
             // The jokers are the top trumps (15 and 16, or the lowest on a Low bid).
             foreach (Card c in deck.Cards.Where(c => trumpSuit.HasValue && c.suit >= Card.SuitDefinitions.LJ))
             {
