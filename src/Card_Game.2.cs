@@ -16,6 +16,9 @@ public partial class Card_Game : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        // Bid settings must be loaded before any Start reads them (IsPlayModeNormal in Start,
+        // IsLowBid4 in BidWindow.Start); Unity runs every Awake of a scene before any Start.
+        BidOptions.ReadBidSettings ();
     }
 
     /// <summary>

@@ -108,8 +108,6 @@ public partial class Card_Game : MonoBehaviour
 		       break;		    
 		}
 
-		// Bid settings must be loaded before IsPlayModeNormal is read on the next lines.
-		BidOptions.ReadBidSettings ();
 		Text PracticeModeText = GameObject.FindGameObjectWithTag("PracticeModeHeaderText").GetComponent<Text>();
 		if (PracticeModeText != null && !BidOptions.IsPlayModeNormal)
 			PracticeModeText.text = "Practice Mode";

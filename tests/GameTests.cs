@@ -22,15 +22,18 @@ public class GameTests
     }
 
     [Fact]
-    public void InPracticeModeTheComputerPassesAndYouMustBid()
+    public void InPracticeModeTheComputerPassesAndYouMustBidEvenThree()
     {
-        Session s = Play.Start("game", "IsPlayModeNormal=0");
+        Session s = Play.Start("game", "IsPlayModeNormal=0", "IsLowBid4=0");
         s.Until(() => Play.Shown("BidPanel"));
         Assert.Equal("Practice Mode", Play.Text("PracticeModeHeaderText"));
         Assert.Equal("⇑ North (Partner) bid: Pass", Play.Text("Player2BidsText"));
         Assert.False(Play.Control<Toggle>("Pass").interactable);
-        s.Bid("5", "Low");
-        Assert.Equal("⇓ You: Five/Low", Play.Text("Player4BidsText"));
+        Assert.True(Play.Shown("3"));
+        s.Bid("3", "Low");
+        Assert.Equal("⇓ You: Three/Low", Play.Text("Player4BidsText"));
+        s.Until(() => Play.Shown("SuitWindow"));
+        Assert.Equal("You won the bid: Three/Low", Play.Text("WinningBidText"));
     }
 
     [Fact]
