@@ -407,7 +407,6 @@
             playerNoSpades.Clear();
             shoePlay.Clear();
             shoeSequence.Clear();
-            replayRightMax = 11;
             totalTricks = 0;
             trumpSuit = null;
             isLow = isNo = false;
