@@ -79,6 +79,7 @@ public class BidOptions : MonoBehaviour {
 		// Kept in step because EndScoreClicked toggles on this flag, not on Play2Score.
 		IsPlay2Score7 = Play2Score == 7;
 		IsBidSet = PlayerPrefs.GetInt ("IsBidSet", 1) == 1 ? true : false;
+		playSpeed = PlayerPrefs.GetFloat ("PlaySpeed", 1.0f);
 	}
 
 	// Use this for initialization
@@ -86,6 +87,7 @@ public class BidOptions : MonoBehaviour {
 		// Reloads from PlayerPrefs, so toggles left unsaved after Cancel are discarded on the next
 		// visit.
 		ReadBidSettings ();
+		sliderPlaySpeed.value = playSpeed;
 
 		if (IsConvScoring) {
 			btnScoreMethod.GetComponentInChildren<Text> ().text = scoringConv;
@@ -153,7 +155,6 @@ public class BidOptions : MonoBehaviour {
 	{
 		playSpeed = sliderPlaySpeed.value;
 
-		// Stored here but not read back by ReadBidSettings.
 		PlayerPrefs.SetFloat("PlaySpeed", playSpeed);
 		PlayerPrefs.SetInt ("Play2Score", Play2Score);
 

@@ -171,7 +171,7 @@
                     }
             }
             //if there is an ace in a outside the bid suit being 4, then set it to a 5
-            if (ordHigh.Where(s => (s.suit != bidsuitHigh.GetValueOrDefault() || bidsuitHigh == null) && s.hasAce == true).Count() >= 1 && maxHigh == 4)
+            if (ordLow.Where(s => (s.suit != maxSuitLow.GetValueOrDefault() || maxSuitLow == null) && s.hasAce == true).Count() >= 1 && maxLow == 4)
             {
                 if (hasOL || hasBJ) 
                     maxLow = 5;

@@ -58,7 +58,7 @@ public partial class Card_Game : MonoBehaviour {
 			// Only the bid winner's sent cards are tinted grey. Other seats' cards are shown
 			// untinted.
 			if ((winningBid.indexPlayer == 3 && (c.gamePiece.GetComponent <CardModel> ().isCardSent))) {
-				var filter = GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
+				var filter = sr [0].GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
 
 				ColorMatrixFilterAdjustment adjustment = new ColorMatrixFilterAdjustment();
 				adjustment.type = ColorMatrixAdjustmentType.TINT;
@@ -97,7 +97,7 @@ public partial class Card_Game : MonoBehaviour {
 			var sr = c.gamePiece.GetComponentsInChildren<SpriteRenderer> ();
 
 			if ((winningBid.indexPlayer == 2 && (c.gamePiece.GetComponent <CardModel> ().isCardSent))) {
-				var filter = GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
+				var filter = sr [0].GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
 
 				ColorMatrixFilterAdjustment adjustment = new ColorMatrixFilterAdjustment();
 				adjustment.type = ColorMatrixAdjustmentType.TINT;
@@ -130,7 +130,7 @@ public partial class Card_Game : MonoBehaviour {
 			var sr = c.gamePiece.GetComponentsInChildren<SpriteRenderer> ();
 
 			if ((winningBid.indexPlayer == 1 && (c.gamePiece.GetComponent <CardModel> ().isCardSent))) {
-				var filter = GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
+				var filter = sr [0].GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
 
 				ColorMatrixFilterAdjustment adjustment = new ColorMatrixFilterAdjustment();
 				adjustment.type = ColorMatrixAdjustmentType.TINT;
@@ -163,7 +163,7 @@ public partial class Card_Game : MonoBehaviour {
 			var sr = c.gamePiece.GetComponentsInChildren<SpriteRenderer> ();
 
 			if ((winningBid.indexPlayer == 0 && (c.gamePiece.GetComponent <CardModel> ().isCardSent))) {
-				var filter = GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
+				var filter = sr [0].GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
 
 				ColorMatrixFilterAdjustment adjustment = new ColorMatrixFilterAdjustment();
 				adjustment.type = ColorMatrixAdjustmentType.TINT;
@@ -191,7 +191,7 @@ public partial class Card_Game : MonoBehaviour {
 
 			// Kitty cards that were sent are always greyed, whoever won the bid.
 			if ((c.gamePiece.GetComponent <CardModel> ().isCardSent)) {
-				var filter = GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
+				var filter = sr [0].GetComponent<ColorMatrixFilter>() ?? sr [0].gameObject.AddComponent<ColorMatrixFilter>();
 
 				ColorMatrixFilterAdjustment adjustment = new ColorMatrixFilterAdjustment();
 				adjustment.type = ColorMatrixAdjustmentType.TINT;
@@ -409,7 +409,7 @@ public partial class Card_Game : MonoBehaviour {
 		int tricksA = 0;
 		int tricksB = 0;
 
-		//Calculate the number of tricks that each team has taken
+		//The kitty counts as the first book of the bidding team, which leads the first trick
 		if (currentSequence [0] == 0 || currentSequence [0] == 2) {
 			tricksA++;
 		} else {
@@ -474,7 +474,7 @@ public partial class Card_Game : MonoBehaviour {
 						if (count > 0) {
 							foreach(var c in current4hand.Where(s => s.suit != playercards[newSequence[0]].suit)) {
 								var sr = c.gamePiece.GetComponentsInChildren<SpriteRenderer>();
-								var filter = GetComponent<ColorMatrixFilter>() ?? sr[0].gameObject.AddComponent<ColorMatrixFilter>();
+								var filter = sr[0].GetComponent<ColorMatrixFilter>() ?? sr[0].gameObject.AddComponent<ColorMatrixFilter>();
 
 								ColorMatrixFilterAdjustment adjustment = new ColorMatrixFilterAdjustment();
 								adjustment.type = ColorMatrixAdjustmentType.TINT;
@@ -525,7 +525,8 @@ public partial class Card_Game : MonoBehaviour {
 			shoeSequence.Add (newSequence);
 			newSequence = sequence [winPlayer];
 
-			// The hand is relaid before the trick's cards are flagged as played.
+			// The trick's cards were flagged as played when they were played, so the hand is relaid
+			// without them.
 			AdjustCards (false);
 
 			//Move the cards off of the screen and mark them as played

@@ -660,8 +660,8 @@ public partial class Card_Game : MonoBehaviour
 						if (shoePlay.Count > 0)
 						{
 							// Seat 2 is the partner of seat 0, i.e. player + 2. The scan looks for
-							// a trick that seat led and takes the suit of its first card. With no
-							// break, the value kept is from the earliest matching entry.
+							// a trick that seat led and takes the suit of its first card, from the
+							// most recent such trick.
 							if (winningBid.indexPlayer == 2)
 							{
 								for (int i = shoePlay.Count - 1; i >= 0; i--)
@@ -670,6 +670,7 @@ public partial class Card_Game : MonoBehaviour
 									{
 										Card.SuitDefinitions suitDefinitions = ((Card[])shoePlay[i])[0].suit;
 										lastPartnerPlay = suitDefinitions;
+										break;
 									}
 								}
 							}
@@ -741,7 +742,7 @@ public partial class Card_Game : MonoBehaviour
 						{
 							if (winningBid.indexPlayer == 3)
 							{
-								// Unlike seats 0 and 2, this loop stops at the most recent trick
+								// As for seats 0 and 2, this loop stops at the most recent trick
 								// led by the partner.
 								for (int i = shoePlay.Count - 1; i >= 0; i--)
 								{
@@ -868,8 +869,8 @@ public partial class Card_Game : MonoBehaviour
 						Card.SuitDefinitions? lastPartnerPlay = null;
 						if (shoePlay.Count > 0)
 						{
-							// Seat 0 is the partner of seat 2. As with seat 0, the loop has no
-							// break, so the earliest matching trick decides the suit.
+							// Seat 0 is the partner of seat 2. As with seat 0, the most recent
+							// matching trick decides the suit.
 							if (winningBid.indexPlayer == 0)
 							{
 								for (int i = shoePlay.Count - 1; i >= 0; i--)
@@ -878,6 +879,7 @@ public partial class Card_Game : MonoBehaviour
 									{
 										Card.SuitDefinitions suitDefinitions = ((Card[])shoePlay[i])[0].suit;
 										lastPartnerPlay = suitDefinitions;
+										break;
 									}
 								}
 							}

@@ -48,9 +48,7 @@ internal class Deck
 	/// </summary>
 	public void Shuffle(  )
 	{
-		// Seeding with the millisecond allows only 1000 seeds, so the same millisecond gives the
-		// same deal.
-		System.Random rng = new System.Random(DateTime.Now.Millisecond);
+		System.Random rng = new System.Random();
 
 		int n = Cards.Count;
 		Card [] temp = Cards.ToArray();

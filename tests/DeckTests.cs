@@ -23,5 +23,16 @@ public class DeckTests
         var before = deck.Cards.Select(c => c.resourceId + c.gamePiece.GetHashCode()).OrderBy(s => s).ToList();
         deck.Shuffle();
         Assert.Equal(before, deck.Cards.Select(c => c.resourceId + c.gamePiece.GetHashCode()).OrderBy(s => s).ToList());
+
+        // The same cards shuffled one right after another give different deals.
+        var start = deck.Cards.ToList();
+        var deals = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 20; i++)
+        {
+            deck.Cards = start.ToList();
+            deck.Shuffle();
+            deals.Add(string.Join(",", deck.Cards.Select(c => c.resourceId)));
+        }
+        Assert.Equal(20, deals.Count);
     }
 }

@@ -179,7 +179,7 @@ public class PartsTests
         CameraPlatformer follow = eye.AddComponent<CameraPlatformer>();
         follow.target = hero.transform;
         follow.easing = new Vector2(0.5f, 0.5f);
-        follow.bounds = new Rect(-4, -4, 4, 4);
+        follow.bounds = new Rect(-4, -4, 8, 8);
         hero.transform.position = new Vector3(6, 2, 0);
         Host.Frame(Session.Step);
         Assert.Equal(new Vector3(3, 1, 0), eye.transform.position);

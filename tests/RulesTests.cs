@@ -37,6 +37,28 @@ public class RulesTests
         Assert.Equal(2, Winner(null, false, true, C(Suit.BJ, 16), C(Suit.Hearts, 5), C(Suit.Hearts, 9), C(Suit.Clubs, 14)));
     }
 
+    [Fact]
+    public void TheLastSeatHoldingOnlyTrumpsThatCannotBeatTheTrumpingWinnerPlaysItsLeastUsefulOne()
+    {
+        foreach (bool isLow in new[] { false, true })
+        {
+            NewGame();
+            Card Held(int value)
+            {
+                Card c = C(Suit.Spades, value);
+                c.gamePiece = new GameObject("Spade_" + value);
+                c.gamePiece.AddComponent<CardModel>().Initialize(value, Suit.Spades);
+                return c;
+            }
+            Play.Set("trumpSuit", (Suit?)Suit.Spades);
+            Play.Set("isLow", isLow);
+            Play.Set("playercards", new[] { null, C(Suit.Hearts, 5), C(Suit.Hearts, 9), C(Suit.Spades, 10) });
+            Play.Set("player1Cards", isLow ? new List<Card> { Held(12), Held(13) } : new List<Card> { Held(4), Held(7) });
+            Play.Call("DetermineBestCard", 0, new[] { 1, 2, 3, 0 }, 3);
+            Assert.Equal(isLow ? 13 : 4, Play.Get<Card[]>("playercards")[0].value);
+        }
+    }
+
     [Theory]
     [InlineData(Bid.Three_High, 5)]
     [InlineData(Bid.Four_Low, 4)]

@@ -10,8 +10,9 @@ public class ScreenTests
     [Fact]
     public void EachOptionFlipsItsSettingAndLabelAndSaveKeepsThemForTheNextGame()
     {
-        Session s = Play.Start("options");
+        Session s = Play.Start("options", "PlaySpeed=2.5");
         Assert.Equal("Bid Weighting:\nLow beats High", Label("BidWeight"));
+        Assert.Equal(2.5f, Play.Control<UnityEngine.UI.Slider>("PlaySpeed").value);
         foreach (string button in new[] { "BidWeight", "ShowReview", "ScoreMethod", "MinimumBid", "Sound", "Play2Score", "Mode", "BidSet" })
             s.Execute("click " + button);
         Assert.Equal("Bid Weighting:\nLow and High are equal", Label("BidWeight"));
@@ -26,7 +27,9 @@ public class ScreenTests
         Assert.True(s.Ended);
 
         BidOptions.IsLowWeight = BidOptions.IsShowReview = BidOptions.IsSoundOn = BidOptions.IsLowBid4 = true;
+        BidOptions.playSpeed = 1;
         BidOptions.ReadBidSettings();
+        Assert.Equal(2.5f, BidOptions.playSpeed);
         Assert.False(BidOptions.IsLowWeight || BidOptions.IsShowReview || BidOptions.IsSoundOn || BidOptions.IsLowBid4 || BidOptions.IsPlayModeNormal || BidOptions.IsBidSet);
         Assert.True(BidOptions.IsConvScoring);
         Assert.Equal(14, BidOptions.Play2Score);

@@ -42,18 +42,18 @@ namespace DorviRo.Filters2D.Demo
 			{
 				temp.x = bounds.xMin;
 			}
-			else if (temp.x >= bounds.width)
+			else if (temp.x >= bounds.xMax)
 			{
-				temp.x = bounds.width;
+				temp.x = bounds.xMax;
 			}
 
 			if (temp.y <= bounds.yMin)
 			{
 				temp.y = bounds.yMin;
 			}
-			else if (temp.y >= bounds.height)
+			else if (temp.y >= bounds.yMax)
 			{
-				temp.y = bounds.height;
+				temp.y = bounds.yMax;
 			}
 			_cam.transform.position = temp;
 		}
