@@ -85,25 +85,25 @@ public class BidWindow : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Returns 1 when High is chosen and 0 otherwise, despite the variable name. Throws if no
-    /// direction toggle is on, since GetActive then gives null.
+    /// Returns 1 when High is chosen and 0 otherwise. Throws if no direction toggle is on, since
+    /// GetActive then gives null.
     /// </summary>
     public int GetBidNoDirection()
     {
         Toggle selectedToggle = toggGrpDirection.GetActive();
 
-        int isLow = 0;
+        int isHigh = 0;
 
         if (selectedToggle.tag == "ToggleHigh")
         {
-            isLow = 1;
+            isHigh = 1;
         }
         else
         {
-            isLow = 0;
+            isHigh = 0;
         }
 
-        return isLow;
+        return isHigh;
     }
 
 	/// <summary>

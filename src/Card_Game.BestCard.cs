@@ -257,14 +257,14 @@ public partial class Card_Game : MonoBehaviour
 				case 3:
 				{
 					// Third follower: the winner is judged over positions 0 to 2.
-					int winPlayer2 = DetermineWinner(currentSequence, isLow: true, isNo, 2);
+					int winPlayer = DetermineWinner(currentSequence, isLow: true, isNo, 2);
 					if (followSuitCards.Any())
 					{
-						if (playercards[winPlayer2].suit == leadPlayerCard.suit)
+						if (playercards[winPlayer].suit == leadPlayerCard.suit)
 						{
 							// currentSequence[1] is the second player. When that seat is winning
 							// on suit, this seat drops its top card under the low bid.
-							if (winPlayer2 == currentSequence[1])
+							if (winPlayer == currentSequence[1])
 							{
 								card = (from v in followSuitCards
 									orderby v.value descending
@@ -275,11 +275,11 @@ public partial class Card_Game : MonoBehaviour
 								// Takes the highest card still under the winner. If none exists,
 								// it plays the highest card above the winner, since the trick is
 								// lost anyway.
-								card = (followSuitCards.Where((Card s) => s.value < playercards[winPlayer2].value).Any() ? (from s in followSuitCards
-									where s.value < playercards[winPlayer2].value
+								card = (followSuitCards.Where((Card s) => s.value < playercards[winPlayer].value).Any() ? (from s in followSuitCards
+									where s.value < playercards[winPlayer].value
 									orderby s.value descending
 									select s).FirstOrDefault() : (from s in followSuitCards
-									where s.value > playercards[winPlayer2].value
+									where s.value > playercards[winPlayer].value
 									orderby s.value descending
 									select s).FirstOrDefault());
 							}
@@ -293,7 +293,7 @@ public partial class Card_Game : MonoBehaviour
 					}
 					else
 					{
-						if (currentSequence[1] == winPlayer2)
+						if (currentSequence[1] == winPlayer)
 						{
 							if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 							{
@@ -320,14 +320,14 @@ public partial class Card_Game : MonoBehaviour
 							{
 								card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 							}
-							else if (playercards[winPlayer2].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value < playercards[winPlayer2].value).Any())
+							else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value < playercards[winPlayer].value).Any())
 							{
 								card = (from s in playableCards
-									where s.suit == trumpSuit && s.value < playercards[winPlayer2].value
+									where s.suit == trumpSuit && s.value < playercards[winPlayer].value
 									orderby s.value descending
 									select s).FirstOrDefault();
 							}
-							else if (playercards[winPlayer2].suit != trumpSuit)
+							else if (playercards[winPlayer].suit != trumpSuit)
 							{
 								if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
 								{
@@ -541,12 +541,12 @@ public partial class Card_Game : MonoBehaviour
 			}
 			case 3:
 			{
-				int winPlayer2 = DetermineWinner(currentSequence, isLow: false, isNo, 2);
+				int winPlayer = DetermineWinner(currentSequence, isLow: false, isNo, 2);
 				if (followSuitCards.Any())
 				{
-					if (playercards[winPlayer2].suit == leadPlayerCard.suit)
+					if (playercards[winPlayer].suit == leadPlayerCard.suit)
 					{
-						if (winPlayer2 == currentSequence[1])
+						if (winPlayer == currentSequence[1])
 						{
 							card = (from v in followSuitCards
 								orderby v.value
@@ -556,11 +556,11 @@ public partial class Card_Game : MonoBehaviour
 						{
 							// Last to play: the seat wins with the cheapest card above the winner
 							// if it has one. Otherwise it plays its lowest card under the winner.
-							card = ((!followSuitCards.Where((Card s) => s.value > playercards[winPlayer2].value).Any()) ? (from s in followSuitCards
-								where s.value < playercards[winPlayer2].value
+							card = ((!followSuitCards.Where((Card s) => s.value > playercards[winPlayer].value).Any()) ? (from s in followSuitCards
+								where s.value < playercards[winPlayer].value
 								orderby s.value
 								select s).FirstOrDefault() : (from s in followSuitCards
-								where s.value > playercards[winPlayer2].value
+								where s.value > playercards[winPlayer].value
 								orderby s.value
 								select s).FirstOrDefault());
 						}
@@ -574,7 +574,7 @@ public partial class Card_Game : MonoBehaviour
 				}
 				else
 				{
-					if (currentSequence[1] == winPlayer2)
+					if (currentSequence[1] == winPlayer)
 					{
 						if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 						{
@@ -601,14 +601,14 @@ public partial class Card_Game : MonoBehaviour
 						{
 							card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 						}
-						else if (playercards[winPlayer2].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value > playercards[winPlayer2].value).Any())
+						else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value > playercards[winPlayer].value).Any())
 						{
 							card = (from s in playableCards
-								where s.suit == trumpSuit && s.value > playercards[winPlayer2].value
+								where s.suit == trumpSuit && s.value > playercards[winPlayer].value
 								orderby s.value
 								select s).FirstOrDefault();
 						}
-						else if (playercards[winPlayer2].suit != trumpSuit)
+						else if (playercards[winPlayer].suit != trumpSuit)
 						{
 							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
 							{
@@ -643,7 +643,7 @@ public partial class Card_Game : MonoBehaviour
 		}
 		// Leading. The catch below covers exceptions raised while choosing, such as from
 		// trumpSuit.Value when no trump is set. In that case the fallback picks a card with
-		// descend set to true.
+		// includeTrump set to true.
 		try
 		{
 			switch (player)
@@ -678,16 +678,16 @@ public partial class Card_Game : MonoBehaviour
 							{
 								// The seat prefers to lead back the suit its partner led. If
 								// nothing fits, it leads from any non-joker card.
-								card = CheckPlayedCards2(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), descend: false, player);
+								card = ChooseSafeLead(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
 							}
 							if (card == null)
 							{
-								card = CheckPlayedCards2(nonJokerCards, descend: false, player);
+								card = ChooseSafeLead(nonJokerCards, includeTrump: false, player);
 							}
 						}
 						else
 						{
-							card = CheckPlayedCardsEx(nonJokerCards, descend: false, player);
+							card = ChooseTopCardLead(nonJokerCards, includeTrump: false, player);
 						}
 					}
 					else
@@ -700,32 +700,32 @@ public partial class Card_Game : MonoBehaviour
 							// trump.
 							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
-								card = CheckPlayedCards2(playableCards, descend: false, player);
+								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
 							else if (trumpCount >= 2)
 							{
-								card = CheckPlayedCards2(playableCards, descend: true, player);
+								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						else if (trumpSuit.HasValue && winningBid.indexPlayer == 2)
 						{
 							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
-								card = CheckPlayedCards2(playableCards, descend: false, player);
+								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
 							else if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
 							{
-								card = CheckPlayedCards2(playableCards, descend: true, player);
+								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						if (card == null)
 						{
 							// Default lead: a non-trump card first, then anything, so trump is
 							// kept when possible.
-							card = CheckPlayedCards2(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), descend: false, player);
+							card = ChooseSafeLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, player);
 							if (card == null)
 							{
-								card = CheckPlayedCardsEx(playableCards, descend: false, player);
+								card = ChooseTopCardLead(playableCards, includeTrump: false, player);
 							}
 						}
 					}
@@ -759,16 +759,16 @@ public partial class Card_Game : MonoBehaviour
 							}
 							if (lastPartnerPlay.HasValue)
 							{
-								card = CheckPlayedCards2(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), descend: false, player);
+								card = ChooseSafeLead(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
 							}
 							if (card == null)
 							{
-								card = CheckPlayedCards2(nonJokerCards, descend: false, player);
+								card = ChooseSafeLead(nonJokerCards, includeTrump: false, player);
 							}
 						}
 						else
 						{
-							card = CheckPlayedCards2(nonJokerCards, descend: false, player);
+							card = ChooseSafeLead(nonJokerCards, includeTrump: false, player);
 						}
 					}
 					else
@@ -778,11 +778,11 @@ public partial class Card_Game : MonoBehaviour
 							int trumpCount = playableCards.Where((Card s) => s.suit == trumpSuit).Count();
 							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 0) && hasPlayedOff(trumpSuit.Value, 2))
 							{
-								card = CheckPlayedCards2(playableCards, descend: false, player);
+								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
 							else if (trumpCount >= 2)
 							{
-								card = CheckPlayedCards2(playableCards, descend: true, player);
+								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						else if (trumpSuit.HasValue && winningBid.indexPlayer == 3)
@@ -812,37 +812,37 @@ public partial class Card_Game : MonoBehaviour
 									}
 									if (lastPartnerPlay.HasValue)
 									{
-										card = CheckPlayedCards2(playableCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), descend: false, player);
+										card = ChooseSafeLead(playableCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
 									}
 									if (card == null)
 									{
-										card = CheckPlayedCardsEx(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), descend: false, 1);
+										card = ChooseTopCardLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, 1);
 									}
 									if (card == null)
 									{
-										card = CheckPlayedCardsEx(playableCards, descend: false, 1);
+										card = ChooseTopCardLead(playableCards, includeTrump: false, 1);
 									}
 								}
 								else
 								{
-									card = CheckPlayedCardsEx(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), descend: false, 1);
+									card = ChooseTopCardLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, 1);
 									if (card == null)
 									{
-										card = CheckPlayedCardsEx(playableCards, descend: false, 1);
+										card = ChooseTopCardLead(playableCards, includeTrump: false, 1);
 									}
 								}
 							}
 							else if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
 							{
-								card = CheckPlayedCards2(playableCards, descend: true, player);
+								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						if (card == null)
 						{
-							card = CheckPlayedCards2(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), descend: false, player);
+							card = ChooseSafeLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, player);
 							if (card == null)
 							{
-								card = CheckPlayedCards2(playableCards, descend: false, player);
+								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
 						}
 					}
@@ -885,16 +885,16 @@ public partial class Card_Game : MonoBehaviour
 							}
 							if (lastPartnerPlay.HasValue)
 							{
-								card = CheckPlayedCards2(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), descend: false, player);
+								card = ChooseSafeLead(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
 							}
 							if (card == null)
 							{
-								card = CheckPlayedCards2(nonJokerCards, descend: false, player);
+								card = ChooseSafeLead(nonJokerCards, includeTrump: false, player);
 							}
 						}
 						else
 						{
-							card = CheckPlayedCards2(nonJokerCards, descend: false, player);
+							card = ChooseSafeLead(nonJokerCards, includeTrump: false, player);
 						}
 					}
 					else
@@ -904,30 +904,30 @@ public partial class Card_Game : MonoBehaviour
 							int trumpCount = playableCards.Where((Card s) => s.suit == trumpSuit).Count();
 							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
-								card = CheckPlayedCards2(playableCards, descend: false, player);
+								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
 							else if (trumpCount >= 2)
 							{
-								card = CheckPlayedCards2(playableCards, descend: true, player);
+								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						else if (trumpSuit.HasValue && winningBid.indexPlayer == 0)
 						{
 							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
-								card = CheckPlayedCards2(playableCards, descend: false, player);
+								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
 							else if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
 							{
-								card = CheckPlayedCards2(playableCards, descend: true, player);
+								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						if (card == null)
 						{
-							card = CheckPlayedCards2(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), descend: false, player);
+							card = ChooseSafeLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, player);
 							if (card == null)
 							{
-								card = CheckPlayedCards2(playableCards, descend: false, player);
+								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
 						}
 					}
@@ -938,7 +938,7 @@ public partial class Card_Game : MonoBehaviour
 			// set nothing.
 			if (card == null)
 			{
-				card = CheckPlayedCards2(playableCards, descend: false, player);
+				card = ChooseSafeLead(playableCards, includeTrump: false, player);
 			}
 			// The lead card is stored as well, because playercards[currentSequence[0]] becomes the
 			// lead card for every follower.
@@ -947,7 +947,7 @@ public partial class Card_Game : MonoBehaviour
 		}
 		catch (Exception)
 		{
-			card = CheckPlayedCardsEx(playableCards, descend: true, player);
+			card = ChooseTopCardLead(playableCards, includeTrump: true, player);
 			card.gamePiece.GetComponent<CardModel>().PlayCard(player, sequenceIndex);
 			playercards[player] = card;
 		}

@@ -159,8 +159,8 @@ public partial class Card_Game : MonoBehaviour
         {
             for (int x = 0; x < 4; x++)
             {
-                Card[] currentCards_L = (Card[])shoePlay[replayIndex];
-                currentCards_L[x].gamePiece.SetActive(false);
+                Card[] shownCards = (Card[])shoePlay[replayIndex];
+                shownCards[x].gamePiece.SetActive(false);
             }
             replayIndex--;
             Replay((Card[])shoePlay[replayIndex], (int[])shoeSequence[replayIndex]);
@@ -181,8 +181,8 @@ public partial class Card_Game : MonoBehaviour
         {
             for (int x = 0; x < 4; x++)
             {
-                Card[] currentCards_L = (Card[])shoePlay[replayIndex];
-                currentCards_L[x].gamePiece.SetActive(false);
+                Card[] shownCards = (Card[])shoePlay[replayIndex];
+                shownCards[x].gamePiece.SetActive(false);
             }
             replayIndex++;
             Replay((Card[])shoePlay[replayIndex], (int[])shoeSequence[replayIndex]);

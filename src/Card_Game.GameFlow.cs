@@ -35,10 +35,9 @@
                     low_sum = grp.Where(c => c.value >= 2 && c.value <= 4).Sum(s => s.value)
                 });
 
-            // hasBJ checks for the LJ group and hasOL for the BJ group, so each flag tracks the
-            // other joker's suit name. Most bid rules below need one joker, or both.
-            bool hasBJ = (suitGroups.Where(j => j.suit == Card.SuitDefinitions.LJ).Count() > 0 ? true : false);
-            bool hasOL = (suitGroups.Where(j => j.suit == Card.SuitDefinitions.BJ).Count() > 0 ? true : false);
+            // Most bid rules below need one joker, or both.
+            bool hasLittleJoker = (suitGroups.Where(j => j.suit == Card.SuitDefinitions.LJ).Count() > 0 ? true : false);
+            bool hasBigJoker = (suitGroups.Where(j => j.suit == Card.SuitDefinitions.BJ).Count() > 0 ? true : false);
             // Joker groups are left out. Suits are ranked longest first, with ties broken by
             // higher high-card sum, so the first suit that meets a rule wins.
             var ordHigh = suitGroups.Where(s => s.suit!= Card.SuitDefinitions.LJ && s.suit != Card.SuitDefinitions.BJ).OrderByDescending(t => t.totalCards).ThenByDescending(l => l.high_sum);
@@ -48,7 +47,7 @@
                 Debug.Log(v.ToString());
                 if (v.totalCards >= 5 && v.high_count >= 3)
                 {
-                    if (hasBJ || hasOL)
+                    if (hasLittleJoker || hasBigJoker)
                     {
                         highBid = BidDefinitions.Five_High;
                         maxHigh = 5;
@@ -56,7 +55,7 @@
                         break;
                     }
                 }
-                else if (v.totalCards >= 4 && v.high_count >= 2 && hasBJ && hasOL)
+                else if (v.totalCards >= 4 && v.high_count >= 2 && hasLittleJoker && hasBigJoker)
                 {
                     highBid = BidDefinitions.Five_High;
                     maxHigh = 5;
@@ -65,7 +64,7 @@
                 }
                 else if (v.totalCards >= 5 && v.high_count >= 2 )
                 {
-                    if (hasBJ || hasOL || v.hasAce)
+                    if (hasLittleJoker || hasBigJoker || v.hasAce)
                     {
                         highBid = BidDefinitions.Four_High;
                         // This branch bids Four_High but records maxHigh as 5, so the low/high
@@ -77,7 +76,7 @@
                 }
                 else if (v.totalCards >= 4 && v.high_count >= 2)
                 {
-                    if (hasBJ || hasOL)
+                    if (hasLittleJoker || hasBigJoker)
                     {
                         highBid = BidDefinitions.Four_High;
                         maxHigh = 4;
@@ -85,7 +84,7 @@
                         break;
                     }
                 }
-                else if (v.totalCards >= 3 && v.high_count >= 1 && (hasBJ && hasOL))
+                else if (v.totalCards >= 3 && v.high_count >= 1 && (hasLittleJoker && hasBigJoker))
                 {
                     highBid = BidDefinitions.Four_High;
                     maxHigh = 4;
@@ -94,7 +93,7 @@
                 }
                 else if (v.totalCards >= 3 && (v.hasAce && v.hasK && v.hasQ))
                 {
-                    if (hasBJ || hasOL)
+                    if (hasLittleJoker || hasBigJoker)
                     {
                         highBid = BidDefinitions.Four_High;
                         maxHigh = 4;
@@ -107,7 +106,7 @@
            //if there is an ace in a outside the bid suit being 4, then set it to a 5
            if (ordHigh.Where(s => (s.suit != bidsuitHigh.GetValueOrDefault() || bidsuitHigh == null) && s.hasAce == true).Count() >= 1 && maxHigh == 4)
             {
-                if (hasOL || hasBJ) 
+                if (hasBigJoker || hasLittleJoker) 
                     maxHigh= 5;
             }
 
@@ -120,7 +119,7 @@
                     // branches that only ask for length and low-card count.
                     if (v.totalCards >= 5 && v.low_count >= 3 && v.hasAce)
                     {
-                        if (hasBJ || hasOL)
+                        if (hasLittleJoker || hasBigJoker)
                         {
                             lowBid = BidDefinitions.Five_Low;
                             maxLow = 5;
@@ -128,7 +127,7 @@
                             break;
                         }
                     }
-                    else if (v.totalCards >= 4 && v.low_count >= 2 && v.hasAce && hasBJ && hasOL)
+                    else if (v.totalCards >= 4 && v.low_count >= 2 && v.hasAce && hasLittleJoker && hasBigJoker)
                     {
                             lowBid = BidDefinitions.Five_Low;
                             maxLow = 5;
@@ -144,7 +143,7 @@
                     }
                     else if (v.totalCards >= 4 && v.low_count >= 2 )
                     {
-                            if (v.hasAce || hasBJ || hasOL)
+                            if (v.hasAce || hasLittleJoker || hasBigJoker)
                             {
                                 lowBid = BidDefinitions.Four_Low;
                                 maxLow = 4;
@@ -152,7 +151,7 @@
                                 break;
                             }
                     }
-                    else if (v.totalCards >= 4 && v.low_count >= 1 && (v.hasAce) && (hasBJ && hasOL))
+                    else if (v.totalCards >= 4 && v.low_count >= 1 && (v.hasAce) && (hasLittleJoker && hasBigJoker))
                     {
                             lowBid = BidDefinitions.Four_Low;
                             maxLow = 4;
@@ -161,7 +160,7 @@
                     }
                     else if (v.totalCards >= 3 && (v.hasAce && v.has2 && v.has3))
                     {
-                        if (hasBJ || hasOL)
+                        if (hasLittleJoker || hasBigJoker)
                         {
                             lowBid = BidDefinitions.Four_Low;
                             maxLow = 4;
@@ -173,7 +172,7 @@
             //if there is an ace in a outside the bid suit being 4, then set it to a 5
             if (ordLow.Where(s => (s.suit != maxSuitLow.GetValueOrDefault() || maxSuitLow == null) && s.hasAce == true).Count() >= 1 && maxLow == 4)
             {
-                if (hasOL || hasBJ) 
+                if (hasBigJoker || hasLittleJoker) 
                     maxLow = 5;
             }           
 
@@ -247,13 +246,11 @@
         /// Cards with a value over 13 (the ace, 14) become 13 - value, so an ace turns into -1 and
         /// ranks below a 2. Cards are changed in place and their models are redrawn.
         /// </summary>
-        List<Card> ChangetoLowValues(List<Card> cardList)
+        List<Card> ChangeToLowValues(List<Card> cardList)
         {
-            var newV = 0;
             foreach(var card in cardList.Where(s=>s.value > 13))
             {
-                newV = 13 - card.value;
-                card.value = newV;
+                card.value = 13 - card.value;
                 card.gamePiece.GetComponent<CardModel>().Initialize(card.value, card.suit);
             }
             return cardList;
@@ -417,7 +414,7 @@
                 c.gamePiece.transform.rotation = Quaternion.identity;
                 foreach (ColorMatrixFilter filter in c.gamePiece.GetComponentsInChildren<ColorMatrixFilter>())
                     Destroy(filter);
-                // ChangetoLowValues turned aces and jokers into 13 - value; the same sum turns them
+                // ChangeToLowValues turned aces and jokers into 13 - value; the same sum turns them
                 // back, and the jokers leave the trump suit.
                 if (c.value < 2)
                     c.value = 13 - c.value;
@@ -470,7 +467,7 @@
 
             // The hands and the kitty hold the deck's own cards.
             if (isLow)
-                ChangetoLowValues(deck.Cards);
+                ChangeToLowValues(deck.Cards);
             // The jokers are the top trumps (15 and 16, or the lowest on a Low bid).
             foreach (Card c in deck.Cards.Where(c => trumpSuit.HasValue && c.suit >= Card.SuitDefinitions.LJ))
             {

@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 
 public partial class Card_Game : MonoBehaviour {
 	private int KnownCardsBetter(List<Card> currentHand, Card currentWinner) {
-		int isBetter = 0;
+		int betterCount = 0;
 
 		List<Card> player1KnownCards;
 		List<Card> player2KnownCards;
@@ -30,7 +30,7 @@ public partial class Card_Game : MonoBehaviour {
 			//hearts - count of hearts below 8 that I don't have
 			int knockOut = knownCards.Where(c => (c.suit == currentWinner.suit && c.value < currentWinner.value)).Count();
 			//a 8 would be better - 7 hearts to be better
-			isBetter = (currentWinner.value-1) - knockOut;
+			betterCount = (currentWinner.value-1) - knockOut;
 		}
 		else {
 			//hearts - count of hearts above jack that I don't have
@@ -40,15 +40,14 @@ public partial class Card_Game : MonoBehaviour {
 			if (currentWinner.suit == trumpSuit)
 				maxValue = 16;
 
-			isBetter = maxValue - 
+			betterCount = maxValue - 
 				currentWinner.value - knockOut;
 		}
-		return isBetter;
+		return betterCount;
 	}
 
 
-	private Card CheckPlayedCards2(List<Card> currentHand, bool descend, int indexPlayer) {
-		bool includeTrump = descend;
+	private Card ChooseSafeLead(List<Card> currentHand, bool includeTrump, int indexPlayer) {
 
 		bool shouldNotPlay = false;
 		Card selectedCard = null;
@@ -264,8 +263,7 @@ public partial class Card_Game : MonoBehaviour {
 
 
 
-	private Card CheckPlayedCardsEx(List<Card> currentHand, bool descend, int playerIndex) {
-		bool includeTrump = descend;
+	private Card ChooseTopCardLead(List<Card> currentHand, bool includeTrump, int playerIndex) {
 
 	
 		Card.SuitDefinitions? lastPartnerPlay;

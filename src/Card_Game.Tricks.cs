@@ -301,7 +301,7 @@ public partial class Card_Game : MonoBehaviour {
 		}
 	}
 
-	void AdjustCards2(bool player4Only) {
+	void AdjustCardsFanned(bool player4Only) {
 		//Resize and readjust the cards to be show the player what has been played
 		var lowerLeftV = Camera.main.ViewportToWorldPoint (new Vector3 (0, 0, 20));
 		lowerLeftV.x += 1.15f;

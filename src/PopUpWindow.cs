@@ -25,7 +25,6 @@ public class PopUpWindow : MonoBehaviour {
     private Toggle togg7Low;
     private Toggle togg7No;
     private ToggleGroup toggGrp;
-    private static System.Collections.Generic.Dictionary<string, int> tm;
 
 
     /// <summary>

@@ -24,35 +24,35 @@ public class Regina_call : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        AudioSource mainSndMach = gameObject.GetComponent<AudioSource>();
-        Animator reginaCgfx = gameObject.GetComponent<Animator>();
+        AudioSource audioSource = gameObject.GetComponent<AudioSource>();
+        Animator reginaAnimator = gameObject.GetComponent<Animator>();
 
-		if (mainSndMach != null && Regina_call.extra1) {
-			mainSndMach.clip = extraClip1;
-			reginaCgfx.SetTrigger ("extra1");
-			mainSndMach.Play ();
-		} else if (mainSndMach != null && Regina_call.extra2) {
-			mainSndMach.clip = extraClip1;
-			reginaCgfx.SetTrigger ("extra2");
-			mainSndMach.Play ();
-		} else if (mainSndMach != null && Regina_call.extra6) {
-			mainSndMach.clip = extraClip1;
-			reginaCgfx.SetTrigger ("extra6");
-			mainSndMach.Play ();
+		if (audioSource != null && Regina_call.extra1) {
+			audioSource.clip = extraClip1;
+			reginaAnimator.SetTrigger ("extra1");
+			audioSource.Play ();
+		} else if (audioSource != null && Regina_call.extra2) {
+			audioSource.clip = extraClip1;
+			reginaAnimator.SetTrigger ("extra2");
+			audioSource.Play ();
+		} else if (audioSource != null && Regina_call.extra6) {
+			audioSource.clip = extraClip1;
+			reginaAnimator.SetTrigger ("extra6");
+			audioSource.Play ();
 		} else {
 			// With no flag used, cycles extra0, extra4, extra5 by the static gameCount, which only
 			// increases on this path; a count of 4 gives extra4.
 			if((gameCount%3) == 0)//Extra 0
 			{
-                reginaCgfx.SetTrigger("extra0");
+                reginaAnimator.SetTrigger("extra0");
             }
 			else if((gameCount%3) == 1)//Extra 4
 			{
-                reginaCgfx.SetTrigger("extra4");
+                reginaAnimator.SetTrigger("extra4");
             }
 			else//Extra 5
 			{
-                reginaCgfx.SetTrigger("extra5");
+                reginaAnimator.SetTrigger("extra5");
 
             }
 			gameCount++;
