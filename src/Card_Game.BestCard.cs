@@ -25,18 +25,18 @@ public partial class Card_Game : MonoBehaviour
 			case 0:
 				// Playable means neither played nor sent. Any card already in a trick or passed
 				// away is excluded here.
-				playableCards = player1Cards.Where((Card s) => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
+				playableCards = player1Cards.Where(s => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
 				// Only cards of the led suit count as following. Jokers have their own suit
 				// values, so they never count as following.
-				followSuitCards = playableCards.Where((Card s) => s.gamePiece.GetComponent<CardModel>().suit == leadPlayerCard.suit).ToList();
+				followSuitCards = playableCards.Where(s => s.gamePiece.GetComponent<CardModel>().suit == leadPlayerCard.suit).ToList();
 				break;
 			case 1:
-				playableCards = player2Cards.Where((Card s) => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
-				followSuitCards = playableCards.Where((Card s) => s.gamePiece.GetComponent<CardModel>().suit == leadPlayerCard.suit).ToList();
+				playableCards = player2Cards.Where(s => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
+				followSuitCards = playableCards.Where(s => s.gamePiece.GetComponent<CardModel>().suit == leadPlayerCard.suit).ToList();
 				break;
 			case 2:
-				playableCards = player3Cards.Where((Card s) => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
-				followSuitCards = playableCards.Where((Card s) => s.gamePiece.GetComponent<CardModel>().suit == leadPlayerCard.suit).ToList();
+				playableCards = player3Cards.Where(s => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
+				followSuitCards = playableCards.Where(s => s.gamePiece.GetComponent<CardModel>().suit == leadPlayerCard.suit).ToList();
 				break;
 			}
 			// On a low bid the preferences run the other way: the seat tries to duck under the
@@ -50,18 +50,18 @@ public partial class Card_Game : MonoBehaviour
 				{
 					// Second to play on a trump lead in the first trick: the highest trump that
 					// still beats the lead is thrown first.
-					if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where((Card l) => l.value > leadPlayerCard.value).Any())
+					if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where(l => l.value > leadPlayerCard.value).Any())
 					{
 						card = (from l in followSuitCards
 							where l.value > leadPlayerCard.value
 							orderby l.value descending
 							select l).FirstOrDefault();
 					}
-					else if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where((Card l) => l.value < leadPlayerCard.value).Any())
+					else if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where(l => l.value < leadPlayerCard.value).Any())
 					{
 						// With two or more lower trumps the seat keeps its lowest and plays the
 						// next one up. With exactly one, the ascending pick gives that same card.
-						if (followSuitCards.Where((Card l) => l.value < leadPlayerCard.value).Count() > 1)
+						if (followSuitCards.Where(l => l.value < leadPlayerCard.value).Count() > 1)
 						{
 							card = (from l in followSuitCards
 								where l.value < leadPlayerCard.value
@@ -76,21 +76,21 @@ public partial class Card_Game : MonoBehaviour
 								select l).FirstOrDefault();
 						}
 					}
-					else if (followSuitCards.Where((Card l) => l.value < leadPlayerCard.value).Any())
+					else if (followSuitCards.Where(l => l.value < leadPlayerCard.value).Any())
 					{
 						card = (from l in followSuitCards
 							where l.value < leadPlayerCard.value
 							orderby l.value ascending
 							select l).FirstOrDefault();
 					}
-					else if (followSuitCards.Where((Card l) => l.value > leadPlayerCard.value).Any())
+					else if (followSuitCards.Where(l => l.value > leadPlayerCard.value).Any())
 					{
 						card = (from l in followSuitCards
 							where l.value > leadPlayerCard.value
 							orderby l.value descending
 							select l).FirstOrDefault();
 					}
-					else if (playableCards.Where((Card l) => l.suit == trumpSuit).Any())
+					else if (playableCards.Where(l => l.suit == trumpSuit).Any())
 					{
 						// The seat after this one is already known to be void in the led suit and
 						// still holding trump. In that case a middle trump is kept back rather
@@ -100,8 +100,8 @@ public partial class Card_Game : MonoBehaviour
 							// Integer halving picks the middle rank. With 3 trumps middleIndex is
 							// 1, the middle card. With 4 it is 2, the third lowest in ascending
 							// order.
-							int middleIndex = playableCards.Where((Card s) => s.suit == trumpSuit).Count() / 2;
-							card = ((playableCards.Where((Card s) => s.suit == trumpSuit).Count() > 2) ? playableCards.Where((Card s) => s.suit == trumpSuit).OrderBy((Card v) => v.value).ElementAt(middleIndex) : playableCards.Where((Card s) => s.suit == trumpSuit).OrderByDescending((Card v) => v.value).FirstOrDefault());
+							int middleIndex = playableCards.Where(s => s.suit == trumpSuit).Count() / 2;
+							card = ((playableCards.Where(s => s.suit == trumpSuit).Count() > 2) ? playableCards.Where(s => s.suit == trumpSuit).OrderBy(v => v.value).ElementAt(middleIndex) : playableCards.Where(s => s.suit == trumpSuit).OrderByDescending(v => v.value).FirstOrDefault());
 						}
 						else
 						{
@@ -119,10 +119,10 @@ public partial class Card_Game : MonoBehaviour
 						// Discard when the seat holds no led suit and no trump. On a no-trump bid
 						// a joker goes first when one is held. Otherwise the seat discards its
 						// highest card that is neither trump nor the led suit.
-						card = ((!isNo || !playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any()) ? (from s in playableCards
+						card = ((!isNo || !playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any()) ? (from s in playableCards
 							where s.suit != trumpSuit && s.suit != leadPlayerCard.suit
 							orderby s.value descending
-							select s).FirstOrDefault() : playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault());
+							select s).FirstOrDefault() : playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault());
 						PlayedOffSuit(leadPlayerCard.suit, player);
 					}
 					// PlayCard must run before the card is stored in playercards. DetermineWinner
@@ -184,14 +184,14 @@ public partial class Card_Game : MonoBehaviour
 							// bid, the !isNo check short-circuits that call first.
 							if (!isNo && hasPlayedOff(leadPlayerCard.suit, currentSequence[3]) && !hasPlayedOff(trumpSuit.Value, currentSequence[3]))
 							{
-								if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+								if (playableCards.Where(s => s.suit == trumpSuit).Any())
 								{
 									card = (from s in playableCards
 										where s.suit == trumpSuit
 										orderby s.value
 										select s).FirstOrDefault();
 								}
-								else if (playableCards.Where((Card s) => s.suit != trumpSuit).Any())
+								else if (playableCards.Where(s => s.suit != trumpSuit).Any())
 								{
 									card = (from s in playableCards
 										where s.suit != trumpSuit
@@ -199,11 +199,11 @@ public partial class Card_Game : MonoBehaviour
 										select s).FirstOrDefault();
 								}
 							}
-							else if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+							else if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 							{
-								card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+								card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 							}
-							else if (playableCards.Where((Card s) => s.suit != trumpSuit).Any())
+							else if (playableCards.Where(s => s.suit != trumpSuit).Any())
 							{
 								card = (from s in playableCards
 									where s.suit != trumpSuit
@@ -211,14 +211,14 @@ public partial class Card_Game : MonoBehaviour
 									select s).FirstOrDefault();
 							}
 						}
-						else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value < playercards[winPlayer].value).Any())
+						else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where(s => s.suit == trumpSuit && s.value < playercards[winPlayer].value).Any())
 						{
 							card = (from s in playableCards
 								where s.suit == trumpSuit && s.value < playercards[winPlayer].value
 								orderby s.value descending
 								select s).FirstOrDefault();
 						}
-						else if (playercards[winPlayer].suit != trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+						else if (playercards[winPlayer].suit != trumpSuit && playableCards.Where(s => s.suit == trumpSuit).Any())
 						{
 							card = (from s in playableCards
 								where s.suit == trumpSuit
@@ -227,9 +227,9 @@ public partial class Card_Game : MonoBehaviour
 						}
 						else
 						{
-							if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+							if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 							{
-								card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+								card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 							}
 							else
 							{
@@ -275,7 +275,7 @@ public partial class Card_Game : MonoBehaviour
 								// Takes the highest card still under the winner. If none exists,
 								// it plays the highest card above the winner, since the trick is
 								// lost anyway.
-								card = (followSuitCards.Where((Card s) => s.value < playercards[winPlayer].value).Any() ? (from s in followSuitCards
+								card = (followSuitCards.Where(s => s.value < playercards[winPlayer].value).Any() ? (from s in followSuitCards
 									where s.value < playercards[winPlayer].value
 									orderby s.value descending
 									select s).FirstOrDefault() : (from s in followSuitCards
@@ -295,11 +295,11 @@ public partial class Card_Game : MonoBehaviour
 					{
 						if (currentSequence[1] == winPlayer)
 						{
-							if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+							if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 							{
-								card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+								card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 							}
-							else if (playableCards.Where((Card s) => s.suit != trumpSuit).Any())
+							else if (playableCards.Where(s => s.suit != trumpSuit).Any())
 							{
 								card = (from s in playableCards
 									where s.suit != trumpSuit
@@ -316,11 +316,11 @@ public partial class Card_Game : MonoBehaviour
 						}
 						else
 						{
-							if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+							if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 							{
-								card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+								card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 							}
-							else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value < playercards[winPlayer].value).Any())
+							else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where(s => s.suit == trumpSuit && s.value < playercards[winPlayer].value).Any())
 							{
 								card = (from s in playableCards
 									where s.suit == trumpSuit && s.value < playercards[winPlayer].value
@@ -329,7 +329,7 @@ public partial class Card_Game : MonoBehaviour
 							}
 							else if (playercards[winPlayer].suit != trumpSuit)
 							{
-								if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+								if (playableCards.Where(s => s.suit == trumpSuit).Any())
 								{
 									card = (from s in playableCards
 										where s.suit == trumpSuit
@@ -348,7 +348,7 @@ public partial class Card_Game : MonoBehaviour
 								card = (from s in playableCards
 									where s.suit != trumpSuit
 									orderby s.value descending
-									select s).FirstOrDefault() ?? playableCards.OrderByDescending((Card v) => v.value).FirstOrDefault();
+									select s).FirstOrDefault() ?? playableCards.OrderByDescending(v => v.value).FirstOrDefault();
 							}
 						}
 						PlayedOffSuit(leadPlayerCard.suit, player);
@@ -366,43 +366,43 @@ public partial class Card_Game : MonoBehaviour
 			{
 				// High bid, second seat on a trump lead in the first trick: the lowest trump under
 				// the lead is played first, so higher trumps are saved.
-				if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where((Card l) => l.value < leadPlayerCard.value).Any())
+				if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where(l => l.value < leadPlayerCard.value).Any())
 				{
 					card = (from l in followSuitCards
 						where l.value < leadPlayerCard.value
 						orderby l.value
 						select l).FirstOrDefault();
 				}
-				else if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where((Card l) => l.value > leadPlayerCard.value).Any())
+				else if (trumpSuit == leadPlayerCard.suit && trumpSuit.HasValue && isFirstPlay && followSuitCards.Where(l => l.value > leadPlayerCard.value).Any())
 				{
 					card = (from l in followSuitCards
 						where l.value > leadPlayerCard.value
 						orderby l.value descending
 						select l).FirstOrDefault();
 				}
-				else if (followSuitCards.Where((Card l) => l.value > leadPlayerCard.value).Any())
+				else if (followSuitCards.Where(l => l.value > leadPlayerCard.value).Any())
 				{
 					card = (from l in followSuitCards
 						where l.value > leadPlayerCard.value
 						orderby l.value descending
 						select l).FirstOrDefault();
 				}
-				else if (followSuitCards.Where((Card l) => l.value < leadPlayerCard.value).Any())
+				else if (followSuitCards.Where(l => l.value < leadPlayerCard.value).Any())
 				{
 					card = (from l in followSuitCards
 						where l.value < leadPlayerCard.value
 						orderby l.value
 						select l).FirstOrDefault();
 				}
-				else if (playableCards.Where((Card l) => l.suit == trumpSuit).Any())
+				else if (playableCards.Where(l => l.suit == trumpSuit).Any())
 				{
 					if (hasPlayedOff(leadPlayerCard.suit, currentSequence[2]) && !hasPlayedOff(trumpSuit.Value, currentSequence[2]))
 					{
-						int middleIndex = playableCards.Where((Card s) => s.suit == trumpSuit).Count() / 2;
+						int middleIndex = playableCards.Where(s => s.suit == trumpSuit).Count() / 2;
 						// Mirror of the low-bid middle pick, sorted descending. With 3 trumps,
 						// index 1 is still the middle card. With 2 or fewer, the lowest trump is
 						// played.
-						card = ((playableCards.Where((Card s) => s.suit == trumpSuit).Count() > 2) ? playableCards.Where((Card s) => s.suit == trumpSuit).OrderByDescending((Card v) => v.value).ElementAt(middleIndex) : playableCards.Where((Card s) => s.suit == trumpSuit).OrderBy((Card v) => v.value).FirstOrDefault());
+						card = ((playableCards.Where(s => s.suit == trumpSuit).Count() > 2) ? playableCards.Where(s => s.suit == trumpSuit).OrderByDescending(v => v.value).ElementAt(middleIndex) : playableCards.Where(s => s.suit == trumpSuit).OrderBy(v => v.value).FirstOrDefault());
 					}
 					else
 					{
@@ -415,10 +415,10 @@ public partial class Card_Game : MonoBehaviour
 				}
 				else
 				{
-					card = ((!isNo || !playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any()) ? (from s in playableCards
+					card = ((!isNo || !playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any()) ? (from s in playableCards
 						where s.suit != trumpSuit && s.suit != leadPlayerCard.suit
 						orderby s.value
-						select s).FirstOrDefault() : playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault());
+						select s).FirstOrDefault() : playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault());
 					PlayedOffSuit(leadPlayerCard.suit, player);
 				}
 				card.gamePiece.GetComponent<CardModel>().PlayCard(player, sequenceIndex);
@@ -471,14 +471,14 @@ public partial class Card_Game : MonoBehaviour
 					{
 						if (!isNo && hasPlayedOff(leadPlayerCard.suit, currentSequence[3]) && !hasPlayedOff(trumpSuit.Value, currentSequence[3]))
 						{
-							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+							if (playableCards.Where(s => s.suit == trumpSuit).Any())
 							{
 								card = (from s in playableCards
 									where s.suit == trumpSuit
 									orderby s.value descending
 									select s).FirstOrDefault();
 							}
-							else if (playableCards.Where((Card s) => s.suit != trumpSuit).Any())
+							else if (playableCards.Where(s => s.suit != trumpSuit).Any())
 							{
 								card = (from s in playableCards
 									where s.suit != trumpSuit
@@ -486,11 +486,11 @@ public partial class Card_Game : MonoBehaviour
 									select s).FirstOrDefault();
 							}
 						}
-						else if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+						else if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 						{
-							card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+							card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 						}
-						else if (playableCards.Where((Card s) => s.suit != trumpSuit).Any())
+						else if (playableCards.Where(s => s.suit != trumpSuit).Any())
 						{
 							card = (from s in playableCards
 								where s.suit != trumpSuit
@@ -498,14 +498,14 @@ public partial class Card_Game : MonoBehaviour
 								select s).FirstOrDefault();
 						}
 					}
-					else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value > playercards[winPlayer].value).Any())
+					else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where(s => s.suit == trumpSuit && s.value > playercards[winPlayer].value).Any())
 					{
 						card = (from s in playableCards
 							where s.suit == trumpSuit && s.value > playercards[winPlayer].value
 							orderby s.value
 							select s).FirstOrDefault();
 					}
-					else if (playercards[winPlayer].suit != trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+					else if (playercards[winPlayer].suit != trumpSuit && playableCards.Where(s => s.suit == trumpSuit).Any())
 					{
 						card = (from s in playableCards
 							where s.suit == trumpSuit
@@ -514,9 +514,9 @@ public partial class Card_Game : MonoBehaviour
 					}
 					else
 					{
-						if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+						if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 						{
-							card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+							card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 						}
 						else
 						{
@@ -556,7 +556,7 @@ public partial class Card_Game : MonoBehaviour
 						{
 							// Last to play: the seat wins with the cheapest card above the winner
 							// if it has one. Otherwise it plays its lowest card under the winner.
-							card = ((!followSuitCards.Where((Card s) => s.value > playercards[winPlayer].value).Any()) ? (from s in followSuitCards
+							card = ((!followSuitCards.Where(s => s.value > playercards[winPlayer].value).Any()) ? (from s in followSuitCards
 								where s.value < playercards[winPlayer].value
 								orderby s.value
 								select s).FirstOrDefault() : (from s in followSuitCards
@@ -576,11 +576,11 @@ public partial class Card_Game : MonoBehaviour
 				{
 					if (currentSequence[1] == winPlayer)
 					{
-						if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+						if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 						{
-							card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+							card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 						}
-						else if (playableCards.Where((Card s) => s.suit != trumpSuit).Any())
+						else if (playableCards.Where(s => s.suit != trumpSuit).Any())
 						{
 							card = (from s in playableCards
 								where s.suit != trumpSuit
@@ -597,11 +597,11 @@ public partial class Card_Game : MonoBehaviour
 					}
 					else
 					{
-						if (isNo && playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
+						if (isNo && playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).Any())
 						{
-							card = playableCards.Where((Card l) => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
+							card = playableCards.Where(l => l.suit == Card.SuitDefinitions.BJ || l.suit == Card.SuitDefinitions.LJ).FirstOrDefault();
 						}
-						else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where((Card s) => s.suit == trumpSuit && s.value > playercards[winPlayer].value).Any())
+						else if (playercards[winPlayer].suit == trumpSuit && playableCards.Where(s => s.suit == trumpSuit && s.value > playercards[winPlayer].value).Any())
 						{
 							card = (from s in playableCards
 								where s.suit == trumpSuit && s.value > playercards[winPlayer].value
@@ -610,7 +610,7 @@ public partial class Card_Game : MonoBehaviour
 						}
 						else if (playercards[winPlayer].suit != trumpSuit)
 						{
-							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+							if (playableCards.Where(s => s.suit == trumpSuit).Any())
 							{
 								card = (from s in playableCards
 									where s.suit == trumpSuit
@@ -629,7 +629,7 @@ public partial class Card_Game : MonoBehaviour
 							card = (from s in playableCards
 								where s.suit != trumpSuit
 								orderby s.value
-								select s).FirstOrDefault() ?? playableCards.OrderBy((Card v) => v.value).FirstOrDefault();
+								select s).FirstOrDefault() ?? playableCards.OrderBy(v => v.value).FirstOrDefault();
 						}
 					}
 					PlayedOffSuit(leadPlayerCard.suit, player);
@@ -650,12 +650,12 @@ public partial class Card_Game : MonoBehaviour
 			{
 			case 0:
 				{
-					playableCards = player1Cards.Where((Card s) => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
+					playableCards = player1Cards.Where(s => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
 					// Leading on a no-trump bid while holding non-joker cards: jokers are held
 					// back, and the lead is chosen among the other cards.
-					if (isNo && playableCards.Where((Card j) => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).Any())
+					if (isNo && playableCards.Where(j => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).Any())
 					{
-						List<Card> nonJokerCards = playableCards.Where((Card j) => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).ToList();
+						List<Card> nonJokerCards = playableCards.Where(j => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).ToList();
 						Card.SuitDefinitions? lastPartnerPlay = null;
 						if (shoePlay.Count > 0)
 						{
@@ -668,8 +668,7 @@ public partial class Card_Game : MonoBehaviour
 								{
 									if (((int[])shoeSequence[i])[0] == winningBid.indexPlayer)
 									{
-										Card.SuitDefinitions suitDefinitions = ((Card[])shoePlay[i])[0].suit;
-										lastPartnerPlay = suitDefinitions;
+										lastPartnerPlay = ((Card[])shoePlay[i])[0].suit;
 										break;
 									}
 								}
@@ -678,7 +677,7 @@ public partial class Card_Game : MonoBehaviour
 							{
 								// The seat prefers to lead back the suit its partner led. If
 								// nothing fits, it leads from any non-joker card.
-								card = ChooseSafeLead(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
+								card = ChooseSafeLead(nonJokerCards.Where(s => s.suit == lastPartnerPlay).ToList(), includeTrump: false, player);
 							}
 							if (card == null)
 							{
@@ -694,11 +693,11 @@ public partial class Card_Game : MonoBehaviour
 					{
 						if (trumpSuit.HasValue && winningBid.indexPlayer == player)
 						{
-							int trumpCount = playableCards.Where((Card s) => s.suit == trumpSuit).Count();
+							int trumpCount = playableCards.Where(s => s.suit == trumpSuit).Count();
 							// When both opponents (seats 1 and 3) are known void in trump, the
 							// bidder leads low. With two or more trumps, it leads high to draw
 							// trump.
-							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
+							if (playableCards.Where(s => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
@@ -709,11 +708,11 @@ public partial class Card_Game : MonoBehaviour
 						}
 						else if (trumpSuit.HasValue && winningBid.indexPlayer == 2)
 						{
-							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
+							if (playableCards.Where(s => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
-							else if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+							else if (playableCards.Where(s => s.suit == trumpSuit).Any())
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
@@ -722,7 +721,7 @@ public partial class Card_Game : MonoBehaviour
 						{
 							// Default lead: a non-trump card first, then anything, so trump is
 							// kept when possible.
-							card = ChooseSafeLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, player);
+							card = ChooseSafeLead(playableCards.Where(s => s.suit != trumpSuit).ToList(), includeTrump: false, player);
 							if (card == null)
 							{
 								card = ChooseTopCardLead(playableCards, includeTrump: false, player);
@@ -733,10 +732,10 @@ public partial class Card_Game : MonoBehaviour
 				}
 			case 1:
 				{
-					playableCards = player2Cards.Where((Card s) => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
-					if (isNo && playableCards.Where((Card j) => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).Any())
+					playableCards = player2Cards.Where(s => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
+					if (isNo && playableCards.Where(j => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).Any())
 					{
-						List<Card> nonJokerCards = playableCards.Where((Card j) => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).ToList();
+						List<Card> nonJokerCards = playableCards.Where(j => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).ToList();
 						Card.SuitDefinitions? lastPartnerPlay = null;
 						if (shoePlay.Count > 0)
 						{
@@ -748,8 +747,7 @@ public partial class Card_Game : MonoBehaviour
 								{
 									if (((int[])shoeSequence[i])[0] == winningBid.indexPlayer)
 									{
-										Card.SuitDefinitions suitDefinitions = ((Card[])shoePlay[i])[0].suit;
-										lastPartnerPlay = suitDefinitions;
+										lastPartnerPlay = ((Card[])shoePlay[i])[0].suit;
 									}
 									if (lastPartnerPlay.HasValue)
 									{
@@ -759,7 +757,7 @@ public partial class Card_Game : MonoBehaviour
 							}
 							if (lastPartnerPlay.HasValue)
 							{
-								card = ChooseSafeLead(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
+								card = ChooseSafeLead(nonJokerCards.Where(s => s.suit == lastPartnerPlay).ToList(), includeTrump: false, player);
 							}
 							if (card == null)
 							{
@@ -775,8 +773,8 @@ public partial class Card_Game : MonoBehaviour
 					{
 						if (trumpSuit.HasValue && winningBid.indexPlayer == player)
 						{
-							int trumpCount = playableCards.Where((Card s) => s.suit == trumpSuit).Count();
-							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 0) && hasPlayedOff(trumpSuit.Value, 2))
+							int trumpCount = playableCards.Where(s => s.suit == trumpSuit).Count();
+							if (playableCards.Where(s => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 0) && hasPlayedOff(trumpSuit.Value, 2))
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
@@ -801,8 +799,7 @@ public partial class Card_Game : MonoBehaviour
 										{
 											if (((int[])shoeSequence[i])[0] == winningBid.indexPlayer)
 											{
-												Card.SuitDefinitions suitDefinitions = ((Card[])shoePlay[i])[0].suit;
-												lastPartnerPlay = suitDefinitions;
+												lastPartnerPlay = ((Card[])shoePlay[i])[0].suit;
 											}
 											if (lastPartnerPlay.HasValue)
 											{
@@ -812,11 +809,11 @@ public partial class Card_Game : MonoBehaviour
 									}
 									if (lastPartnerPlay.HasValue)
 									{
-										card = ChooseSafeLead(playableCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
+										card = ChooseSafeLead(playableCards.Where(s => s.suit == lastPartnerPlay).ToList(), includeTrump: false, player);
 									}
 									if (card == null)
 									{
-										card = ChooseTopCardLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, 1);
+										card = ChooseTopCardLead(playableCards.Where(s => s.suit != trumpSuit).ToList(), includeTrump: false, 1);
 									}
 									if (card == null)
 									{
@@ -825,21 +822,21 @@ public partial class Card_Game : MonoBehaviour
 								}
 								else
 								{
-									card = ChooseTopCardLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, 1);
+									card = ChooseTopCardLead(playableCards.Where(s => s.suit != trumpSuit).ToList(), includeTrump: false, 1);
 									if (card == null)
 									{
 										card = ChooseTopCardLead(playableCards, includeTrump: false, 1);
 									}
 								}
 							}
-							else if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+							else if (playableCards.Where(s => s.suit == trumpSuit).Any())
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						if (card == null)
 						{
-							card = ChooseSafeLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, player);
+							card = ChooseSafeLead(playableCards.Where(s => s.suit != trumpSuit).ToList(), includeTrump: false, player);
 							if (card == null)
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: false, player);
@@ -862,10 +859,10 @@ public partial class Card_Game : MonoBehaviour
 				}
 			case 2:
 				{
-					playableCards = player3Cards.Where((Card s) => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
-					if (isNo && playableCards.Where((Card j) => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).Any())
+					playableCards = player3Cards.Where(s => !s.gamePiece.GetComponent<CardModel>().isCardPlayed && !s.gamePiece.GetComponent<CardModel>().isCardSent).ToList();
+					if (isNo && playableCards.Where(j => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).Any())
 					{
-						List<Card> nonJokerCards = playableCards.Where((Card j) => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).ToList();
+						List<Card> nonJokerCards = playableCards.Where(j => j.suit != Card.SuitDefinitions.BJ && j.suit != Card.SuitDefinitions.LJ).ToList();
 						Card.SuitDefinitions? lastPartnerPlay = null;
 						if (shoePlay.Count > 0)
 						{
@@ -877,15 +874,14 @@ public partial class Card_Game : MonoBehaviour
 								{
 									if (((int[])shoeSequence[i])[0] == winningBid.indexPlayer)
 									{
-										Card.SuitDefinitions suitDefinitions = ((Card[])shoePlay[i])[0].suit;
-										lastPartnerPlay = suitDefinitions;
+										lastPartnerPlay = ((Card[])shoePlay[i])[0].suit;
 										break;
 									}
 								}
 							}
 							if (lastPartnerPlay.HasValue)
 							{
-								card = ChooseSafeLead(nonJokerCards.Where((Card s) => s.suit == lastPartnerPlay.GetValueOrDefault() && lastPartnerPlay.HasValue).ToList(), includeTrump: false, player);
+								card = ChooseSafeLead(nonJokerCards.Where(s => s.suit == lastPartnerPlay).ToList(), includeTrump: false, player);
 							}
 							if (card == null)
 							{
@@ -901,8 +897,8 @@ public partial class Card_Game : MonoBehaviour
 					{
 						if (trumpSuit.HasValue && winningBid.indexPlayer == player)
 						{
-							int trumpCount = playableCards.Where((Card s) => s.suit == trumpSuit).Count();
-							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
+							int trumpCount = playableCards.Where(s => s.suit == trumpSuit).Count();
+							if (playableCards.Where(s => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
@@ -913,18 +909,18 @@ public partial class Card_Game : MonoBehaviour
 						}
 						else if (trumpSuit.HasValue && winningBid.indexPlayer == 0)
 						{
-							if (playableCards.Where((Card s) => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
+							if (playableCards.Where(s => s.suit == trumpSuit).Any() && !isNo && hasPlayedOff(trumpSuit.Value, 1) && hasPlayedOff(trumpSuit.Value, 3))
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: false, player);
 							}
-							else if (playableCards.Where((Card s) => s.suit == trumpSuit).Any())
+							else if (playableCards.Where(s => s.suit == trumpSuit).Any())
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: true, player);
 							}
 						}
 						if (card == null)
 						{
-							card = ChooseSafeLead(playableCards.Where((Card s) => s.suit != trumpSuit).ToList(), includeTrump: false, player);
+							card = ChooseSafeLead(playableCards.Where(s => s.suit != trumpSuit).ToList(), includeTrump: false, player);
 							if (card == null)
 							{
 								card = ChooseSafeLead(playableCards, includeTrump: false, player);

@@ -632,7 +632,7 @@ public partial class Card_Game : MonoBehaviour
 
                         // currentHighBid only moves upward. Seat 3's bid replaces it only if it is
                         // strictly higher.
-                        if ((int)playerbids[3] > (int)currentHighBid)
+                        if (playerbids[3] > currentHighBid)
                             currentHighBid = playerbids[3];
 
                         Player4BidsText.text = "⇓ You: " + playerbids[3].ToString().Replace('_', '/');

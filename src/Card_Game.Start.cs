@@ -167,9 +167,8 @@ public partial class Card_Game : MonoBehaviour
 	#endregion
  
     /// <summary>
-    /// Values run upward from Pass: each trick count has High, Low and No in that order, so 3 + 3 *
-    /// (n - 3) gives the High entry for n tricks; for n = 5 that is 9 - 3 = 6? No: 1 + 3 * (n - 3)
-    /// = 7 = Five_High.
+    /// Values run upward from Pass: each trick count has High, Low and No in that order, so
+    /// 1 + 3 * (n - 3) gives the High entry for n tricks; for n = 5 that is 7, Five_High.
     /// </summary>
     public enum BidDefinitions
     {

@@ -8,7 +8,7 @@ public class DialogCall : MonoBehaviour {
     public void Open()
     {
         // Opens the first Dialog found on this object or its active children.
-        base.gameObject.GetComponentInChildren<Dialog>().Open();
+        gameObject.GetComponentInChildren<Dialog>().Open();
     }
 
 }

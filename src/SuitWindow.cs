@@ -1,12 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Linq;
 /// <summary>
 /// Returns the first active toggle in the group, or null when none is on.
 /// </summary>
 public static class ToggleGroupExtension {
 
     public static Toggle GetActive(this ToggleGroup aGroup) {
-        return System.Linq.Enumerable.FirstOrDefault(aGroup.ActiveToggles());
+        return aGroup.ActiveToggles().FirstOrDefault();
     }
 }
 public class SuitWindow : MonoBehaviour {

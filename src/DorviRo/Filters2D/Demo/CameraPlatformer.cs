@@ -25,14 +25,14 @@ namespace DorviRo.Filters2D.Demo
 				return;
 			}
 
-			// Reduces to target + offset − camera: the gap to the goal point.
-			float diffX = -((float)-target.position.x + (float)offset.x) - (float)_cam.transform.position.x;
-			float diffY = -((float)-target.position.y + (float)offset.y) - (float)_cam.transform.position.y;
+			// The gap from the camera to the goal point, target − offset.
+			float diffX = target.position.x - offset.x - _cam.transform.position.x;
+			float diffY = target.position.y - offset.y - _cam.transform.position.y;
 
 			// Easing is a per-frame fraction: 0.1 closes 10% of the gap each frame, so the speed
 			// depends on frame rate.
-			float easingX = (float)diffX * easing.x;
-			float easingY = (float)diffY * easing.y;
+			float easingX = diffX * easing.x;
+			float easingY = diffY * easing.y;
 
 			_cam.transform.position += new Vector3(easingX, easingY);
 
