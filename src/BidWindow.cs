@@ -57,7 +57,7 @@ public class BidWindow : MonoBehaviour {
 		toggLow.isOn = false;
 		toggLow.gameObject.SetActive (true);
 		toggLow.interactable = true;
-		// Hidden until a choice is made; presumably re-enabled elsewhere on selection.
+		// Hidden until a direction is chosen; BidDirectionClicked shows it again.
 		if (Card_Game.Instance.bidButton != null) {
 			Card_Game.Instance.bidButton.gameObject.SetActive (false);
 		}

@@ -203,7 +203,7 @@ public partial class Card_Game : MonoBehaviour
         for (int x = 0; x < 4; x++)
         {
             int j = currentSequence[x];
-            // Card is on the kitty, use different method
+            // Your card (seat 3) has no PlayCard move, so it is placed directly.
             if (j == 3)
             {
                 currentCards[j].gamePiece.transform.position = new Vector3(0.08f, -2.0f, -1 * x);

@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game screen's jobs, through the example's game scene and typed commands.</summary>
+/// <summary>What the game screen does, through the example's game scene and typed commands.</summary>
 public class GameTests
 {
     [Fact]

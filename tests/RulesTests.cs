@@ -6,7 +6,7 @@ using Xunit;
 using Bid = Card_Game.BidDefinitions;
 using Suit = Card.SuitDefinitions;
 
-/// <summary>The rules that the jobs rest on, called on a Card_Game of their own.</summary>
+/// <summary>The rules that play rests on, called on a Card_Game of their own.</summary>
 public class RulesTests
 {
     static Card_Game NewGame()
