@@ -505,14 +505,14 @@ public partial class Card_Game : MonoBehaviour
     /// </summary>
     private int GetHighBid(int[] sequence, int index)
     {
-        int tmp = 0;
+        int highBid = 0;
         for (int x = 0; x < index; x++)
         {
-            if ((int)playerbids[sequence[x]] > tmp)
-                tmp = (int)playerbids[sequence[x]];
+            if ((int)playerbids[sequence[x]] > highBid)
+                highBid = (int)playerbids[sequence[x]];
         }
 
-        return tmp;
+        return highBid;
     }
 
     /// <summary>
@@ -522,18 +522,18 @@ public partial class Card_Game : MonoBehaviour
     /// </summary>
     private BidWinner GetHighBidWinner(int[] sequence, int index)
     {
-        int tmp = 0, indexPtr = 0;
+        int highBid = 0, indexPtr = 0;
 
         for (int x = 0; x <= index; x++)
         {
-            if ((int)playerbids[sequence[x]] > tmp)
+            if ((int)playerbids[sequence[x]] > highBid)
             {
-                tmp = (int)playerbids[sequence[x]];
+                highBid = (int)playerbids[sequence[x]];
                 indexPtr = x;
             }
         }
 
-        return new BidWinner() { bid = (BidDefinitions)tmp, indexPlayer = sequence[indexPtr], suit = playerbidsuits[sequence[indexPtr]] };
+        return new BidWinner() { bid = (BidDefinitions)highBid, indexPlayer = sequence[indexPtr], suit = playerbidsuits[sequence[indexPtr]] };
     }
 
     IEnumerator GetUserInput()
@@ -655,20 +655,20 @@ public partial class Card_Game : MonoBehaviour
     private int DetermineWinner(int[] sequence, bool isLow, bool isNo, int lastIndex)
     {
         int currIndex = sequence[0];
-        Card tmp = playercards[currIndex];
-        Card.SuitDefinitions tmpSuit = tmp.suit;
+        Card winningCard = playercards[currIndex];
+        Card.SuitDefinitions leadSuit = winningCard.suit;
 
         if (isLow == true)
         {
             // Start at 1 so we can start comparing with the 0 index
             for (int i = 1; i <= lastIndex; i++)
             {
-                // First, compare the tmpSuit with the player card suit; if it's the same, check the value, low is true means lowest
-                if (playercards[sequence[i]].suit == tmpSuit && tmp.suit != trumpSuit)
+                // First, compare the leadSuit with the player card suit; if it's the same, check the value, low is true means lowest
+                if (playercards[sequence[i]].suit == leadSuit && winningCard.suit != trumpSuit)
                 {
-                    if (playercards[sequence[i]].value < tmp.value)
+                    if (playercards[sequence[i]].value < winningCard.value)
                     {
-                        tmp = playercards[sequence[i]];
+                        winningCard = playercards[sequence[i]];
                         currIndex = sequence[i];
                     }
                 }
@@ -676,29 +676,29 @@ public partial class Card_Game : MonoBehaviour
                 else if (playercards[sequence[i]].suit == trumpSuit)
                 {
                     // Third, check if the card played is a trump suit, and it's currently the trump suit
-                    if (tmp.suit == trumpSuit)
+                    if (winningCard.suit == trumpSuit)
                     {
-                        if (playercards[sequence[i]].value < tmp.value)
+                        if (playercards[sequence[i]].value < winningCard.value)
                         {
-                            tmp = playercards[sequence[i]];
+                            winningCard = playercards[sequence[i]];
                             currIndex = sequence[i];
                         }
                     }
                     // Fourth, check if the card played is a trump suit, and it's not currently a trump suit
                     else
                     {
-                        tmp = playercards[sequence[i]];
+                        winningCard = playercards[sequence[i]];
                         currIndex = sequence[i];
                     }
                 }
                 // Finally, check ifs big joker or if so, little joker is played.  When little joker is played, Opponents Know is on (isNo == true).
-                else if (tmpSuit == Card.SuitDefinitions.BJ || (tmpSuit == Card.SuitDefinitions.LJ && isNo == true))
+                else if (leadSuit == Card.SuitDefinitions.BJ || (leadSuit == Card.SuitDefinitions.LJ && isNo == true))
                 {
                     // Yes, this is required for the sake of logic; there may be more than one joker played
                     if (playercards[sequence[i]].suit != Card.SuitDefinitions.LJ && playercards[sequence[i]].suit != Card.SuitDefinitions.BJ)
                     {
-                        tmpSuit = playercards[sequence[i]].suit;
-                        tmp = playercards[sequence[i]];
+                        leadSuit = playercards[sequence[i]].suit;
+                        winningCard = playercards[sequence[i]];
                         currIndex = sequence[i];
                     }
                 }
@@ -708,36 +708,36 @@ public partial class Card_Game : MonoBehaviour
         {
             for (int i = 1; i <= lastIndex; i++)
             {
-                if (playercards[sequence[i]].suit == tmpSuit && tmp.suit != trumpSuit)
+                if (playercards[sequence[i]].suit == leadSuit && winningCard.suit != trumpSuit)
                 {
-                    if (playercards[sequence[i]].value > tmp.value)
+                    if (playercards[sequence[i]].value > winningCard.value)
                     {
-                        tmp = playercards[sequence[i]];
+                        winningCard = playercards[sequence[i]];
                         currIndex = sequence[i];
                     }
                 }
                 else if (playercards[sequence[i]].suit == trumpSuit)
                 {
-                    if (tmp.suit == trumpSuit)
+                    if (winningCard.suit == trumpSuit)
                     {
-                        if (playercards[sequence[i]].value > tmp.value)
+                        if (playercards[sequence[i]].value > winningCard.value)
                         {
-                            tmp = playercards[sequence[i]];
+                            winningCard = playercards[sequence[i]];
                             currIndex = sequence[i];
                         }
                     }
                     else
                     {
-                        tmp = playercards[sequence[i]];
+                        winningCard = playercards[sequence[i]];
                         currIndex = sequence[i];
                     }
                 }
-                else if (tmpSuit == Card.SuitDefinitions.BJ || (tmpSuit == Card.SuitDefinitions.LJ && isNo == true))
+                else if (leadSuit == Card.SuitDefinitions.BJ || (leadSuit == Card.SuitDefinitions.LJ && isNo == true))
                 {
                     if (playercards[sequence[i]].suit != Card.SuitDefinitions.LJ && playercards[sequence[i]].suit != Card.SuitDefinitions.BJ)
                     {
-                        tmpSuit = playercards[sequence[i]].suit;
-                        tmp = playercards[sequence[i]];
+                        leadSuit = playercards[sequence[i]].suit;
+                        winningCard = playercards[sequence[i]];
                         currIndex = sequence[i];
                     }
                 }
